@@ -1,0 +1,9 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public class BattleContext
+    {
+        public Battle Battle;
+        public CharacterTurnData PlayerTurnData, OpponentTurnData;
+        public int TurnNumber;
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+
+namespace RallaLia.DiceBreaker.Core
+{
+    public class ClockHandRandomSpeedModifireItem : BattleShopItem
+    {
+        public override void OnBuy(CharacterTurnData self, CharacterTurnData other, Action callback)
+        {
+            DecrementDiamodsNumber(self);
+            self.OnBuyItem(ItemType.add_clock_hand_random_speed_modifire);
+            other.AddModifireAndApply(new JudgmentClockHandRandomSpeedModifire(GetLevel(self), self.IsPlayer));
+            if (callback != null)
+            {
+                callback();
+            }
+        }
+        public override bool CanBuy(CharacterTurnData self, CharacterTurnData other)
+        {
+            return self.GetLevelOfItemType(ItemType.add_clock_hand_random_speed_modifire) != ItemLevel.None && !other.HasModifireOfType<HarmonizerModifire>()
+                && !other.HasModifireOfType<JudgmentClockHandRandomSpeedModifire>() && GetPrice(self) <= self.Diamonds;
+        }
+        public override bool IsAvailable(CharacterTurnData self, CharacterTurnData other)
+        {
+            return (self.GetLevelOfItemType(ItemType.add_clock_hand_random_speed_modifire) != ItemLevel.None);
+        }
+        public override void Initialize()
+        {
+            _data = Singleton<GameManager>.Instance.GetJudgmentClockHandMotionModifireShopItemData();
+        }
+        public override ItemLevel GetLevel(CharacterTurnData characterTurnData)
+        {
+            return characterTurnData.GetLevelOfItemType(ItemType.add_clock_hand_random_speed_modifire);
+        }
+        public override int GetPrice(CharacterTurnData self)
+        {
+            return 1 + self.NumberOfBoughtItemsOfType(ItemType.add_clock_hand_random_speed_modifire);
+        }
+        public override string ShopItemName
+        {
+            get { return null; }
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+
+namespace RallaLia.DiceBreaker.Core
+{
+	public class IncreaseAttackTimeItem : BattleShopItem
+	{
+		#region Overrides
+
+		public override void OnBuy (CharacterTurnData self, CharacterTurnData other, Action callback)
+		{
+			DecrementDiamodsNumber (self);
+			self.OnBuyItem (ItemType.add_increase_attack_time);
+			self.AddModifireAndApply (new IncreaseAttackTimeModifire (GetLevel (self), self.IsPlayer));
+			if (callback != null)
+				callback ();
+		}
+
+		public override bool CanBuy (CharacterTurnData self, CharacterTurnData other)
+		{
+			return (sbyte)self.GetLevelOfItemType (ItemType.add_increase_attack_time) != -1 &&
+			 !self.HasModifireOfType<HarmonizerModifire> () &&
+			 !self.HasModifireOfType<IncreaseAttackTimeModifire> () &&
+			!(GetPrice (self) > self.Diamonds);
+		}
+
+		public override bool IsAvailable (CharacterTurnData self, CharacterTurnData other)
+		{
+			return (sbyte)self.GetLevelOfItemType (ItemType.add_increase_attack_time) != -1;
+		}
+
+		public override void Initialize ()
+		{
+			_data = GameManager.Instance.GetIncreaseAttackTimeShopItemData ();
+		}
+
+		public override ItemLevel GetLevel (CharacterTurnData characterTurnData)
+		{
+			return characterTurnData.GetLevelOfItemType (ItemType.add_increase_attack_time);
+		}
+
+		public override int GetPrice (CharacterTurnData self)
+		{
+			return 1 + self.NumberOfBoughtItemsOfType (ItemType.add_increase_attack_time);
+		}
+
+		#endregion
+
+		#region Properties
+
+		public override string ShopItemName {
+			get {
+				return "item_attack_time_up";
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,16 @@
+namespace RallaLia.DiceBreaker.Core.ItemsDescriptionsProviders
+{
+	public class DescriptionProvider_add_increase_attack_time:IItemDescriptionProvider
+	{
+		static string _LocalizationId = null;
+
+		public string GetDescription (ItemLevel level)
+		{
+			if (_LocalizationId == null)
+				_LocalizationId = "description_of_" + ItemType.add_increase_attack_time.ToString ();
+			return string.Format (LocalizationManager.GetLocalizedString (_LocalizationId + (GameManager.Instance.GetIncreaseAttackTimeModifireDuration (level) > 1 ? "_s" : string.Empty)),
+				GameManager.Instance.GetIncreaseAttackTimeModifireValue (level),
+				GameManager.Instance.GetIncreaseAttackTimeModifireDuration (level));
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using RallaLia.DiceBreaker.Core;
+using System.Collections;
+using UnityEngine;
+
+namespace RallaLia.DiceBreaker.Encounter
+{
+    public class PlayerTurnBeginState : IBattleState
+    {
+        public IEnumerator ExecuteCoroutine()
+        {
+            yield break;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace RallaLia.DiceBreaker.Encounter
+{
+    public class SuperAttackEffect : MonoBehaviour, PoolObjectInstance<SuperAttackEffect>
+    {
+        public AudioClip CLIP_SUPER_ATTACK;
+
+        public void ReturnToPool()
+        {
+            Pool.ReturnInstance(this);
+        }
+
+        public void StartShakeCamera()
+        {
+            float level = Mathf.Pow(1.15f, SingleSceneSingleton<BattleManager>.Instance.PlayerTurnData.GetLevelOfItemType(Core.ItemType.add_special_attack));
+            SingleSceneSingleton<BattleFxManager>.Instance.ShakeCamera(level);
+        }
+
+        public void PlaySuperAttackSound()
+        {
+            Singleton<SoundManager>.Instance.PlaySFX(CLIP_SUPER_ATTACK);
+        }
+
+        public ObjectPool<SuperAttackEffect> Pool { get; set; }
+
+        public void Cleanup()
+        {
+            GetComponent<Animator>().Rebind();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RallaLia.DiceBreaker
+{
+	public static class MusicClips
+	{
+		public static readonly string INTRO = "intro";
+	}
+}
