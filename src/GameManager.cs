@@ -764,9 +764,9 @@ namespace RallaLia.DiceBreaker
                     bool redyToTryAgain = false;
 
                     MessageManager.Instance.ShowDialogBox(
-                        content: LocalizationManager.GetLocalizedString("message_no_internet"),
+                        message: LocalizationManager.GetLocalizedString("message_no_internet"),
                         title: LocalizationManager.GetLocalizedString("Error"),
-                        buttons: DialogBox.Buttons.OkOnly,
+                        type: DialogBox.Buttons.OkOnly,
                         callback: _ => 
                         { 
                             redyToTryAgain = true; 

@@ -45,7 +45,7 @@ namespace RallaLia.DiceBreaker.Core
             _variables[key] = value.ToString();
         }
 
-        public bool GetBool(string key, bool defaultValue)
+        public bool GetBool(string key, bool defaultValue = false)
         {
             string value;
             bool result;

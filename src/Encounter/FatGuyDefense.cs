@@ -80,7 +80,7 @@ namespace RallaLia.DiceBreaker.Encounter
 			DamagedCar.SetActive(false);
 			DisableTargets();
 
-			yield return StartCoroutine(AnimatorHelper.PlayFromBegining(ProtectorTargetAnimator, SHOW_HASH));
+			yield return StartCoroutine(AnimatorHelper.PlayFromBegining(ProtectorTargetAnimator, SHOW_HASH, null));
 		}
 
         protected override void EnableTargets()

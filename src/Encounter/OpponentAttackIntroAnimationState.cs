@@ -21,7 +21,7 @@ namespace RallaLia.DiceBreaker.Encounter
             battle.OpponentStatus.Show();
             battle.OpponentBehaviour.Show();
             battle.OpponentBehaviour.PlayChargingEnergy();
-            (battle.DiceThrowResults as ShowDiceThrowResults).Show(battle.OpponentTurnData.DiceThrowResults);
+            (battle.DiceThrowResults as ShowDiceThrowResults).Show(battle.OpponentTurnData.DiceThrowResults, false);
             timer.Show();
 
             Singleton<ScreenTransitionManager>.Instance.Uncover();

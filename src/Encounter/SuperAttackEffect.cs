@@ -13,7 +13,7 @@ namespace RallaLia.DiceBreaker.Encounter
 
         public void StartShakeCamera()
         {
-            float level = Mathf.Pow(1.15f, SingleSceneSingleton<BattleManager>.Instance.PlayerTurnData.GetLevelOfItemType(Core.ItemType.add_special_attack));
+            float level = Mathf.Pow(1.15f, (float)SingleSceneSingleton<BattleManager>.Instance.PlayerTurnData.GetLevelOfItemType(Core.ItemType.add_special_attack));
             SingleSceneSingleton<BattleFxManager>.Instance.ShakeCamera(level);
         }
 

@@ -82,7 +82,7 @@ namespace RallaLia.DiceBreaker.Screens
 			base.OnNavigateTo(null);
 		}
 
-		private void ProcessNextCommand()
+		protected void ProcessNextCommand()
 		{
 			CurrentCommandIndex++;
 			
@@ -295,11 +295,11 @@ namespace RallaLia.DiceBreaker.Screens
 			_waitingForInput = true;
 		}
 
-		public void FadeToPrimaryMusic()
+		public virtual void FadeToPrimaryMusic()
 		{
 		}
 
-		public void FadeToSecondaryMusic()
+		public virtual void FadeToSecondaryMusic()
 		{
 		}
 

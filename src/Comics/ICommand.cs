@@ -1,0 +1,7 @@
+namespace RallaLia.DiceBreaker.Comics
+{
+    public interface ICommand
+    {
+        void Execute(IComicPlayer player);
+    }
+}

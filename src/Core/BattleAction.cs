@@ -1,0 +1,10 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public enum BattleAction
+    {
+        Undefined,
+        Attack,
+        Defend,
+        Shop
+    }
+}

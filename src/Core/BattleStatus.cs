@@ -1,0 +1,9 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public enum BattleStatus
+    {
+        Locked,
+        Fail,
+        Done
+    }
+}

@@ -1,0 +1,9 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public class DiceBoxData
+    {
+        public int Price;
+        public float ChanceToGetBlankDice;
+        public float ChanceToGetSkinDice;
+    }
+}

@@ -1,0 +1,9 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public enum DiceBoxSize
+    {
+        Small,
+        Large,
+        Mega
+    }
+}

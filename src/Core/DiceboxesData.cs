@@ -1,0 +1,9 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public class DiceboxesData
+    {
+        public DiceBoxData SmallDicesBox;
+        public DiceBoxData LargeDicesBox;
+        public DiceBoxData MegaDicesBox;
+    }
+}

@@ -1,0 +1,9 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public enum DificultyLevel
+    {
+        Easy,
+        Normal,
+        Hard
+    }
+}

@@ -1,0 +1,7 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public interface IAttackTimeModifire
+    {
+        void ApplyAttackTimeModifire(ref float time);
+    }
+}

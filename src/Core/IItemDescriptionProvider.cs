@@ -1,0 +1,7 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public interface IItemDescriptionProvider
+    {
+        string GetDescription(ItemLevel level);
+    }
+}

@@ -1,0 +1,7 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public interface IJudgmentClockDataModifire
+    {
+        void ApplyOnJudgmentClockData(JudgmentClockData data);
+    }
+}

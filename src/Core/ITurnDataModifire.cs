@@ -1,0 +1,7 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public interface ITurnDataModifire
+    {
+        void ApplyOnCharacterTurnData(CharacterTurnData data, bool isPlayerTurn);
+    }
+}

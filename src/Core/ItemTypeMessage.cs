@@ -1,0 +1,9 @@
+using SimpleMessageSystem;
+
+namespace RallaLia.DiceBreaker.Core
+{
+    public class ItemTypeMessage : Message
+    {
+        public ItemType value;
+    }
+}

@@ -1,0 +1,8 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public class PlayerLevelData
+    {
+        // Experience from which the level starts.
+        public long Experience;
+    }
+}

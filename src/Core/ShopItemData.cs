@@ -1,0 +1,7 @@
+namespace RallaLia.DiceBreaker.Core
+{
+    public class ShopItemData
+    {
+        public int Limit;
+    }
+}

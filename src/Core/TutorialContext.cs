@@ -1,0 +1,10 @@
+using System;
+
+namespace RallaLia.DiceBreaker.Core
+{
+    public class TutorialContext
+    {
+        public string TutorialId;
+        public Action AfterTutorialCallback;
+    }
+}

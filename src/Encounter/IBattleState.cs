@@ -1,0 +1,9 @@
+using System.Collections;
+
+namespace RallaLia.DiceBreaker.Encounter
+{
+    public interface IBattleState
+    {
+        IEnumerator ExecuteCoroutine();
+    }
+}

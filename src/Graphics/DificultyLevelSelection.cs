@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace RallaLia.DiceBreaker.Graphics
+{
+    public class DificultyLevelSelection : MonoBehaviour
+    {
+    }
+}

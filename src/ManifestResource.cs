@@ -1,0 +1,8 @@
+namespace RallaLia.DiceBreaker
+{
+    public class ManifestResource
+    {
+        public string Name;
+        public string Uri;
+    }
+}

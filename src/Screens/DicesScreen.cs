@@ -1,0 +1,13 @@
+namespace RallaLia.DiceBreaker.Screens
+{
+    public class DicesScreen : GameScreen
+    {
+        public override bool AddMeToNavigationHistory
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}

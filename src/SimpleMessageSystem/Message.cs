@@ -1,0 +1,6 @@
+namespace SimpleMessageSystem
+{
+    public class Message
+    {
+    }
+}

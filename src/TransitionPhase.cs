@@ -1,0 +1,10 @@
+namespace RallaLia.DiceBreaker
+{
+    public enum TransitionPhase
+    {
+        Uncovered,
+        Covering,
+        Covered,
+        Uncovering
+    }
+}

@@ -1,0 +1,10 @@
+namespace RallaLia.DiceBreaker
+{
+    public enum TransitionType
+    {
+        FadeBlack,
+        FadeWhite,
+        CurtainVertical,
+        CurtainHorizontal
+    }
+}

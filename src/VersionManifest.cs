@@ -1,0 +1,8 @@
+namespace RallaLia.DiceBreaker
+{
+    public class VersionManifest
+    {
+        public string Version;
+        public ManifestResource[] Resources;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RallaLia.DiceBreaker.Visual
+{
+    public class DialogBoxWithIcon : DialogBox
+    {
+        public GameObject IconSlot;
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.RenderMode (Unity engine): where a canvas is drawn.
+namespace UnityEngine
+{
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay,
+        ScreenSpaceCamera,
+        WorldSpace
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.Space (Unity engine): the frame a transform turns in.
+namespace UnityEngine
+{
+    public enum Space
+    {
+        World,
+        Self
+    }
+}

@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using Newtonsoft.Json;
+using RallaLia.DiceBreaker;
+using RallaLia.DiceBreaker.Core;
+using RallaLia.DiceBreaker.Core.Presistance;
+using RallaLia.DiceBreaker.Screens;
+using StandIn;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace DiceBreaker.Tests
+{
+    public class ScreensTests
+    {
+        // The game as the host starts it, with a new local save, at the main menu.
+        private static Player StartGame()
+        {
+            Engine.Reset();
+            Settings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N"));
+            Settings.SignedInAccount = null;
+            DiceBreaker.Host.Recipes.RegisterAll();
+            SceneManager.LoadScene("splash");
+            Engine.Run(3f);
+            Assert.True(Pointer.Tap("YesButton"));
+            Engine.Run(3f);
+            return GameManager.Instance.GetPlayer();
+        }
+
+        private static void Tap(string name)
+        {
+            Assert.True(Pointer.Tap(name), name);
+            Engine.Run(3f);
+        }
+
+        private static PresistantData Save()
+        {
+            return JsonConvert.DeserializeObject<PresistantData>(DataCrypto.Decrypt(File.ReadAllText(GameVariables.SAVE_PATH)));
+        }
+
+        private static Battle FirstBattle()
+        {
+            return ProgressManager.Instance.Progress.Configuration.Episodes[0][0].Battles[0];
+        }
+
+        [Fact]
+        public void ChoosingAnEpisodeOpensItsBattles()
+        {
+            StartGame();
+            Tap("StartButton");
+            Tap("episode_00");
+
+            Assert.Contains("Text EpisodeNameLabel: Street Trouble", Pointer.PrintScreen());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<BattleSelectionScreen>());
+        }
+
+        [Fact]
+        public void WonBattleSummaryPaysThePlayerAndMarksTheBattleDone()
+        {
+            Player player = StartGame();
+            ScreensManager.Instance.NavigateTo(typeof(BattleSummaryScreen), new BattleSummaryScreenContext
+            {
+                Battle = FirstBattle(), Status = BattleStatus.Done, Cash = 40, Experience = 25
+            });
+            Engine.Run(3f);
+            Tap("ContinueButton");
+
+            Assert.Equal(40, player.Cash);
+            Assert.Equal(25, player.Experience);
+            PresistantData save = Save();
+            Assert.Equal(BattleStatus.Done, save.Statuses[0][0][0]);
+            Assert.Equal(40, save.PlayerData.Cash);
+        }
+
+        [Fact]
+        public void OpeningABoughtBoxPutsItsDiceInTheBag()
+        {
+            Player player = StartGame();
+            player.AddNewBox(DiceBoxSize.Small);
+            ScreensManager.Instance.NavigateTo(typeof(BoxesScreen), null);
+            Engine.Run(3f);
+            Tap("Box1");
+
+            Assert.Empty(player.Boxes);
+            Assert.Equal(DiceBreakerRules.SMALL_BOX_SIZE, Array.FindAll(player.Bag, item => item != null).Length);
+            Assert.Equal(DiceBreakerRules.SMALL_BOX_SIZE, Array.FindAll(Save().PlayerData.Bag, item => item != null).Length);
+        }
+
+        [Fact]
+        public void FusingTwoEqualDiceGivesOneDieALevelHigher()
+        {
+            Player player = StartGame();
+            player.Bag[0] = EquipmentItem.CreateDiceOfType(ItemType.add_potion);
+            player.Bag[3] = EquipmentItem.CreateDiceOfType(ItemType.add_potion);
+            ScreensManager.Instance.NavigateTo(typeof(DiceFusionScreen), null);
+            Engine.Run(3f);
+            Tap("Dice1");
+            Tap("Dice4");
+            Tap("FuseButton");
+
+            Assert.Equal(ItemLevel.Lv2, player.Bag[0].Level);
+            Assert.Equal(ItemType.add_potion, player.Bag[0].Type);
+            Assert.Null(player.Bag[3]);
+        }
+
+        [Fact]
+        public void BattleWithAComicPlaysItAndGoesOn()
+        {
+            StartGame();
+            GameManager.Instance.Variables.SetBool("tutorial_1", true);
+            Battle battle = ProgressManager.Instance.Progress.Configuration.Episodes[0][1].Battles[2].ContinueWidth;
+            ScreensManager.Instance.NavigateTo(typeof(ComicScreen), new CutsceneContext { ContinueWidthBattleContext = new BattleContext { Battle = battle } });
+            Engine.Run(3f);
+            System.Console.WriteLine("DBG " + UnityEngine.Object.FindObjectOfType<GameScreen>() + " " + (UnityEngine.Object.FindObjectOfType<RallaLia.DiceBreaker.Comics.Comic>() != null) + " " + ((ComicScreen)UnityEngine.Object.FindObjectOfType<GameScreen>()).CurrentCommandIndex);
+            Engine.Run(10f);
+            System.Console.WriteLine("DBG " + Pointer.PrintScreen());
+            Assert.Contains("Fake Dice Breaker", Pointer.PrintScreen());
+
+            for (int i = 0; i < 5 && UnityEngine.Object.FindObjectOfType<BattleScreen>() == null; i++)
+            {
+                Tap("ComicScreen");
+            }
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<BattleScreen>());
+        }
+    }
+}
