@@ -27,7 +27,7 @@ namespace DiceBreaker.Tests
             Engine.Run(3f);
             if (account == null)
             {
-                Assert.True(Pointer.Tap("YesButton"));
+                Assert.True(StandIn.Pointer.Tap("YesButton"));
                 Engine.Run(1f);
             }
             Assert.NotNull(ProgressManager.Instance.Progress.Player);

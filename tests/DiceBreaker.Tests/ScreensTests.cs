@@ -111,9 +111,6 @@ namespace DiceBreaker.Tests
             Battle battle = ProgressManager.Instance.Progress.Configuration.Episodes[0][1].Battles[2].ContinueWidth;
             ScreensManager.Instance.NavigateTo(typeof(ComicScreen), new CutsceneContext { ContinueWidthBattleContext = new BattleContext { Battle = battle } });
             Engine.Run(3f);
-            System.Console.WriteLine("DBG " + UnityEngine.Object.FindObjectOfType<GameScreen>() + " " + (UnityEngine.Object.FindObjectOfType<RallaLia.DiceBreaker.Comics.Comic>() != null) + " " + ((ComicScreen)UnityEngine.Object.FindObjectOfType<GameScreen>()).CurrentCommandIndex);
-            Engine.Run(10f);
-            System.Console.WriteLine("DBG " + Pointer.PrintScreen());
             Assert.Contains("Fake Dice Breaker", Pointer.PrintScreen());
 
             for (int i = 0; i < 5 && UnityEngine.Object.FindObjectOfType<BattleScreen>() == null; i++)
