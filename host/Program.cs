@@ -70,7 +70,7 @@ namespace DiceBreaker.Host
             }
             if (!found)
             {
-                Console.WriteLine("nothing active named " + words[1]);
+                Console.WriteLine("nothing to " + words[0] + " named " + words[1]);
             }
             Engine.Run(0.1f);
             return true;

@@ -57,7 +57,8 @@ namespace DiceBreaker.Host
             Screen<CreditsScreen>("credits", false, null);
             Screen<ShopScreen>("menu_shop", true, delegate (ShopScreen s)
             {
-                s.ShopKeeper = ShopKeeper(s.gameObject, "merchant");
+                s.ShopKeeper = ShopKeeper("merchant");
+                s.ShopKeeper.transform.SetParent(s.transform, false);
                 s.Carusel = Child<ItemsCarusel>(s, "Carusel");
                 foreach (string box in new string[] { "small_box", "large_box", "mega_box" })
                 {
@@ -65,11 +66,12 @@ namespace DiceBreaker.Host
                 }
             });
 
+            // Prefabs that the scenes refer to, where Resources.Load finds them.
             Engine.RegisterPrefab("Transitions/FadeBlack", delegate { return Make("FadeBlack", typeof(Image), typeof(FadeBlackTransition)); });
             Engine.RegisterPrefab("Transitions/FadeWhite", delegate { return Make("FadeWhite", typeof(Image), typeof(FadeWhiteTransition)); });
             Engine.RegisterPrefab("Transitions/CurtainVertical", delegate { return Make("CurtainVertical", typeof(CurtainVerticalTransition)); });
             Engine.RegisterPrefab("Transitions/CurtainHorizontal", delegate { return Make("CurtainHorizontal", typeof(CurtainHorizontalTransition)); });
-            Engine.RegisterPrefab("Shopkeepers/merchant/prefab", delegate { return ShopKeeper(null, "merchant").gameObject; });
+            Engine.RegisterPrefab("Shopkeepers/merchant/prefab", delegate { return ShopKeeper("merchant").gameObject; });
             Characters();
         }
 
@@ -88,7 +90,9 @@ namespace DiceBreaker.Host
             Add<SoundManager>();
             Add<MessageManager>();
             Add<AdManager>();
-            Add<QualityManager>();
+            QualityManager quality = Add<QualityManager>();
+            quality.Canvas = Child<Canvas>(quality, "Canvas").gameObject;
+            quality.FpsText = Child<Text>(quality.Canvas.transform, "FpsText");
             Add<LogManager>();
         }
 
@@ -138,16 +142,16 @@ namespace DiceBreaker.Host
             Serialized(fromTo, "_diceValueSprites", Assets<Sprite>("dice_value", 6));
             battle.FromToDiceValue = fromTo;
             battle.Timer = Add<TimerElement>("Timer");
-            battle.BtnUseSpecialAttack = Activator(Add<ShieldActivatorButton>("BtnUseSpecialAttack")); // TEMP
+            battle.BtnUseSpecialAttack = Activator(Add<SpecialAttackActivatorButton>("BtnUseSpecialAttack"));
             battle.BtnUsePotion = Activator(Add<PotionActivatorButton>("BtnUsePotion"));
             battle.BtnUseShield = Activator(Add<ShieldActivatorButton>("BtnUseShield"));
         }
 
-        // The comic scene of the asset bundle just downloaded: its scripts and frames.
+        // The scene of the asset bundle just downloaded, a comic: its scripts and frames.
         private static void BundleComic()
         {
             string folder = AssetBundle.LastLoadedFolder;
-            AssetBundle bundle = (AssetBundle)System.Activator.CreateInstance(typeof(AssetBundle), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { folder }, null); // TEMP
+            AssetBundle bundle = AssetBundle.LoadFromFile(folder);
             Comic comic = Add<Comic>();
             comic.ScriptEN = bundle.LoadAsset<TextAsset>("script_en");
             comic.ScriptPL = bundle.LoadAsset<TextAsset>("script_pl");
@@ -238,14 +242,9 @@ namespace DiceBreaker.Host
             });
         }
 
-        private static ShopKeeperController ShopKeeper(GameObject parent, string id)
+        private static ShopKeeperController ShopKeeper(string id)
         {
-            GameObject go = Make("ShopKeeper");
-            if (parent != null)
-            {
-                go.transform.SetParent(parent.transform, false);
-            }
-            ShopKeeperController shopKeeper = go.AddComponent<ShopKeeperController>();
+            ShopKeeperController shopKeeper = Add<ShopKeeperController>("ShopKeeper");
             shopKeeper.Id = id;
             shopKeeper.Balloon = DialogBalloon(Child<RectTransform>(shopKeeper, "Balloon").gameObject);
             return shopKeeper;

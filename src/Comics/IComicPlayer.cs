@@ -5,8 +5,8 @@ namespace RallaLia.DiceBreaker.Comics
         void ShowNextFrame();
         void Say(string name, string message, int balloonType);
         void HideFrame();
-        void ShakeAndProcessNextCommand(float Value);
-        void StartShakeAndProcessNextCommand(float Value);
+        void ShakeAndProcessNextCommand(float value);
+        void StartShakeAndProcessNextCommand(float value);
         void StopShakeAndProcessNextCommand();
         void FadeToPrimaryMusic();
         void FadeToSecondaryMusic();

@@ -221,7 +221,7 @@ namespace RallaLia.DiceBreaker.Core
 
                     case ItemType.add_clock_hand_speed_modifire:
                         {
-                            var shopItem = new ClockHandRandomSpeedModifireItem();
+                            var shopItem = new ClockHandSpeedModifireItem();
                             _availableItems.Add(shopItem);
                             _playerAttackItems.Add(shopItem);
                             _playerDefenseItems.Add(shopItem);

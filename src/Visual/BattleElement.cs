@@ -1,42 +1,38 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using RallaLia.DiceBreaker.Core;
 using RallaLia.DiceBreaker.Screens;
 
 namespace RallaLia.DiceBreaker.Visual
 {
-    public class BattleElement : MonoBehaviour, IPointerClickHandler
+    [RequireComponent(typeof(Button))]
+    public class BattleElement : MonoBehaviour
     {
         public BattleContext Battle;
         public Text OpponentNameLabel;
         public bool IsNextBattle;
 
-        public GameObject LockedMark;
         public GameObject DoneMark;
         public GameObject FailMark;
         public GameObject NextBattleMark;
 
-        private bool _isAvailable;
+        public void Awake()
+        {
+            GetComponent<Button>().onClick.AddListener(() =>
+            {
+                SoundManager.PlayButtonClick();
+                Singleton<ScreensManager>.Instance.NavigateTo(typeof(BattleScreen), Battle);
+            });
+        }
 
         public void SetStatus(int index, bool isAvailable, BattleStatus status)
         {
             gameObject.name = string.Format("Battle{0}", index + 1);
-            _isAvailable = isAvailable;
+            GetComponent<Button>().interactable = isAvailable;
 
-            LockedMark.SetActive(!isAvailable);
             DoneMark.SetActive(status == BattleStatus.Done);
             FailMark.SetActive(status == BattleStatus.Fail);
             NextBattleMark.SetActive(IsNextBattle);
-        }
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (_isAvailable)
-            {
-                SoundManager.PlayButtonClick();
-                Singleton<ScreensManager>.Instance.NavigateTo(typeof(BattleScreen), Battle);
-            }
         }
     }
 }

@@ -1,10 +1,11 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace RallaLia.DiceBreaker.Visual
 {
-    public class CaruselItem : MonoBehaviour, IPointerClickHandler
+    [RequireComponent(typeof(Button))]
+    public class CaruselItem : MonoBehaviour
     {
         public string ItemName;
         public Animator Animator;
@@ -12,9 +13,9 @@ namespace RallaLia.DiceBreaker.Visual
         [NonSerialized]
         public ItemsCarusel Carusel;
 
-        public void OnPointerClick(PointerEventData eventData)
+        public void Awake()
         {
-            Carusel.Select(this);
+            GetComponent<Button>().onClick.AddListener(() => Carusel.Select(this));
         }
 
         public void OnBuy()

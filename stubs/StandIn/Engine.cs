@@ -67,6 +67,9 @@ namespace StandIn
             Prefabs.Clear();
             Loaded.Clear();
             Coroutine.StopEverything();
+            _held = null;
+            _buildingScene = null;
+            _buildingAsset = false;
             _activeScene = new SceneData("", -1);
             Loaded.Add(_activeScene);
             frameCount = 0;

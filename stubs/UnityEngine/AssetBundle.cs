@@ -18,6 +18,11 @@ namespace UnityEngine
         // Not Unity API (StandIn): the folder of the bundle loaded last, from which the host's recipe for a bundle's scene builds it.
         public static string LastLoadedFolder { get; internal set; }
 
+        public static AssetBundle LoadFromFile(string path)
+        {
+            return new AssetBundle(path);
+        }
+
         public T LoadAsset<T>(string name) where T : Object
         {
             string[] files = Directory.GetFiles(_folder, name + ".*");

@@ -9,7 +9,7 @@ namespace UnityEngine
         {
             if (!go.awake)
             {
-                Debug.LogError(string.Format("Coroutine couldn't be started because the the game object '{0}' is inactive!", name));
+                Debug.LogError(string.Format("Coroutine couldn't be started because the game object '{0}' is inactive!", name));
                 return null;
             }
             Coroutine coroutine = new Coroutine(this, routine);

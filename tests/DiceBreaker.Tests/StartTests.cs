@@ -25,6 +25,7 @@ namespace DiceBreaker.Tests
         public void WithoutAccountAcceptingTheLocalSaveReachesTheMainMenu()
         {
             Assert.Contains("Button YesButton", StartGame(null));
+            Assert.True(File.Exists(Path.Combine(Settings.PersistentDataPath, "manifest.json")));
 
             Assert.True(Pointer.Tap("YesButton"));
             Engine.Run(3f);
