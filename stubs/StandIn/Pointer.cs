@@ -107,18 +107,33 @@ namespace StandIn
             return screen.ToString();
         }
 
-        // The active object with that name, the most recently created first.
+        // The active object with that name, the most recently created first; "NAME#N" is the N-th of those named alike, in creation order.
         private static GameObject Find(string objectName)
         {
-            GameObject found = null;
+            int hash = objectName.LastIndexOf('#');
+            int n;
+            if (hash > 0 && int.TryParse(objectName.Substring(hash + 1), out n))
+            {
+                objectName = objectName.Substring(0, hash);
+            }
+            else
+            {
+                n = 0;
+            }
+            List<GameObject> named = new List<GameObject>();
             foreach (GameObject go in Engine.Objects())
             {
-                if (go.name == objectName && go.activeInHierarchy && (found == null || go.serial > found.serial))
+                if (go.name == objectName && go.activeInHierarchy)
                 {
-                    found = go;
+                    named.Add(go);
                 }
             }
-            return found;
+            named.Sort(delegate (GameObject a, GameObject b) { return a.serial.CompareTo(b.serial); });
+            if (n == 0)
+            {
+                return named.Count > 0 ? named[named.Count - 1] : null;
+            }
+            return n <= named.Count ? named[n - 1] : null;
         }
 
         private static PointerEventData NewEvent(GameObject target)

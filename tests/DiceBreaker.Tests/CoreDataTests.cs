@@ -5,30 +5,21 @@ using Newtonsoft.Json;
 using RallaLia.DiceBreaker;
 using RallaLia.DiceBreaker.Core;
 using StandIn;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace DiceBreaker.Tests
 {
     public class CoreDataTests
     {
-        // Starts the game as the host does; without an account the player accepts the local save.
         private static PresistantProgress StartGame(string account, bool newFolders = true)
         {
-            Engine.Reset();
-            if (newFolders)
-            {
-                Settings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "core-data-" + Guid.NewGuid().ToString("N"));
-                Settings.SavedGamesFolder = Path.Combine(Settings.PersistentDataPath, "play-games");
-            }
-            Settings.SignedInAccount = account;
-            DiceBreaker.Host.Recipes.RegisterAll();
-            SceneManager.LoadScene("splash");
-            Engine.Run(3f);
             if (account == null)
             {
-                Assert.True(StandIn.Pointer.Tap("YesButton"));
-                Engine.Run(1f);
+                TestGame.StartLocal(newFolders);
+            }
+            else
+            {
+                TestGame.Start(account, newFolders);
             }
             Assert.NotNull(ProgressManager.Instance.Progress.Player);
             return ProgressManager.Instance.Progress;

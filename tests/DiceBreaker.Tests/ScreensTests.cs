@@ -6,33 +6,12 @@ using RallaLia.DiceBreaker.Core;
 using RallaLia.DiceBreaker.Core.Presistance;
 using RallaLia.DiceBreaker.Screens;
 using StandIn;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace DiceBreaker.Tests
 {
     public class ScreensTests
     {
-        // The game as the host starts it, with a new local save, at the main menu.
-        private static Player StartGame()
-        {
-            Engine.Reset();
-            Settings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N"));
-            Settings.SignedInAccount = null;
-            DiceBreaker.Host.Recipes.RegisterAll();
-            SceneManager.LoadScene("splash");
-            Engine.Run(3f);
-            Assert.True(Pointer.Tap("YesButton"));
-            Engine.Run(3f);
-            return GameManager.Instance.GetPlayer();
-        }
-
-        private static void Tap(string name)
-        {
-            Assert.True(Pointer.Tap(name), name);
-            Engine.Run(3f);
-        }
-
         private static PresistantData Save()
         {
             return JsonConvert.DeserializeObject<PresistantData>(DataCrypto.Decrypt(File.ReadAllText(GameVariables.SAVE_PATH)));
@@ -46,9 +25,9 @@ namespace DiceBreaker.Tests
         [Fact]
         public void ChoosingAnEpisodeOpensItsBattles()
         {
-            StartGame();
-            Tap("StartButton");
-            Tap("episode_00");
+            TestGame.StartLocal();
+            TestGame.Tap("StartButton");
+            TestGame.Tap("episode_00");
 
             Assert.Contains("Text EpisodeNameLabel: Street Trouble", Pointer.PrintScreen());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<BattleSelectionScreen>());
@@ -57,13 +36,13 @@ namespace DiceBreaker.Tests
         [Fact]
         public void WonBattleSummaryPaysThePlayerAndMarksTheBattleDone()
         {
-            Player player = StartGame();
+            Player player = TestGame.StartLocal();
             ScreensManager.Instance.NavigateTo(typeof(BattleSummaryScreen), new BattleSummaryScreenContext
             {
                 Battle = FirstBattle(), Status = BattleStatus.Done, Cash = 40, Experience = 25
             });
             Engine.Run(3f);
-            Tap("ContinueButton");
+            TestGame.Tap("ContinueButton");
 
             Assert.Equal(40, player.Cash);
             Assert.Equal(25, player.Experience);
@@ -75,11 +54,11 @@ namespace DiceBreaker.Tests
         [Fact]
         public void OpeningABoughtBoxPutsItsDiceInTheBag()
         {
-            Player player = StartGame();
+            Player player = TestGame.StartLocal();
             player.AddNewBox(DiceBoxSize.Small);
             ScreensManager.Instance.NavigateTo(typeof(BoxesScreen), null);
             Engine.Run(3f);
-            Tap("Box1");
+            TestGame.Tap("Box1");
 
             Assert.Empty(player.Boxes);
             Assert.Equal(DiceBreakerRules.SMALL_BOX_SIZE, Array.FindAll(player.Bag, item => item != null).Length);
@@ -89,14 +68,14 @@ namespace DiceBreaker.Tests
         [Fact]
         public void FusingTwoEqualDiceGivesOneDieALevelHigher()
         {
-            Player player = StartGame();
+            Player player = TestGame.StartLocal();
             player.Bag[0] = EquipmentItem.CreateDiceOfType(ItemType.add_potion);
             player.Bag[3] = EquipmentItem.CreateDiceOfType(ItemType.add_potion);
             ScreensManager.Instance.NavigateTo(typeof(DiceFusionScreen), null);
             Engine.Run(3f);
-            Tap("Dice1");
-            Tap("Dice4");
-            Tap("FuseButton");
+            TestGame.Tap("Dice1");
+            TestGame.Tap("Dice4");
+            TestGame.Tap("FuseButton");
 
             Assert.Equal(ItemLevel.Lv2, player.Bag[0].Level);
             Assert.Equal(ItemType.add_potion, player.Bag[0].Type);
@@ -106,7 +85,7 @@ namespace DiceBreaker.Tests
         [Fact]
         public void BattleWithAComicPlaysItAndGoesOn()
         {
-            StartGame();
+            TestGame.StartLocal();
             GameManager.Instance.Variables.SetBool("tutorial_1", true);
             Battle battle = ProgressManager.Instance.Progress.Configuration.Episodes[0][1].Battles[2].ContinueWidth;
             ScreensManager.Instance.NavigateTo(typeof(ComicScreen), new CutsceneContext { ContinueWidthBattleContext = new BattleContext { Battle = battle } });
@@ -115,7 +94,7 @@ namespace DiceBreaker.Tests
 
             for (int i = 0; i < 5 && UnityEngine.Object.FindObjectOfType<BattleScreen>() == null; i++)
             {
-                Tap("ComicScreen");
+                TestGame.Tap("ComicScreen");
             }
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<BattleScreen>());
         }

@@ -1,30 +1,15 @@
-using System;
 using System.IO;
 using StandIn;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace DiceBreaker.Tests
 {
     public class StartTests
     {
-        // Starts the game as the host does: its recipes, the splash scene, then three seconds of frames.
-        private static string StartGame(string account)
-        {
-            Engine.Reset();
-            Settings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-            Settings.SavedGamesFolder = Path.Combine(Settings.PersistentDataPath, "play-games");
-            Settings.SignedInAccount = account;
-            DiceBreaker.Host.Recipes.RegisterAll();
-            SceneManager.LoadScene("splash");
-            Engine.Run(3f);
-            return Pointer.PrintScreen();
-        }
-
         [Fact]
         public void WithoutAccountAcceptingTheLocalSaveReachesTheMainMenu()
         {
-            Assert.Contains("Button YesButton", StartGame(null));
+            Assert.Contains("Button YesButton", TestGame.Start(null));
             Assert.True(File.Exists(Path.Combine(Settings.PersistentDataPath, "manifest.json")));
 
             Assert.True(Pointer.Tap("YesButton"));
@@ -39,7 +24,7 @@ namespace DiceBreaker.Tests
         [Fact]
         public void WithAccountTheMainMenuComesAndTheGameIsSavedInPlayGames()
         {
-            string screen = StartGame("player@example.com");
+            string screen = TestGame.Start("player@example.com");
 
             Assert.Contains("Button StartButton", screen);
             Assert.DoesNotContain("YesButton", screen);

@@ -1,40 +1,18 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using RallaLia.DiceBreaker;
 using RallaLia.DiceBreaker.Core;
 using RallaLia.DiceBreaker.Visual;
 using StandIn;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace DiceBreaker.Tests
 {
     public class VisualBattleTests
     {
-        // The game as the host starts it, with a new local save, at the main menu.
-        private static Player StartGame()
-        {
-            Engine.Reset();
-            Settings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "visual-battle-" + Guid.NewGuid().ToString("N"));
-            Settings.SignedInAccount = null;
-            DiceBreaker.Host.Recipes.RegisterAll();
-            SceneManager.LoadScene("splash");
-            Engine.Run(3f);
-            Tap("YesButton");
-            return GameManager.Instance.GetPlayer();
-        }
-
-        private static void Tap(string name)
-        {
-            Assert.True(Pointer.Tap(name), name);
-            Engine.Run(3f);
-        }
-
         [Fact]
         public void ADialogCallsBackOnceWithTheAnswer()
         {
-            StartGame();
+            TestGame.StartLocal();
             List<bool> answers = new List<bool>();
 
             MessageManager.Instance.ShowDialogBox("Sure?", "Question", DialogBox.Buttons.YesNo, answers.Add);
@@ -47,7 +25,7 @@ namespace DiceBreaker.Tests
 
             MessageManager.Instance.ShowDialogBox("Sure?", "Question", DialogBox.Buttons.YesNo, answers.Add);
             Engine.Run(1f);
-            Tap("NoButton");
+            TestGame.Tap("NoButton");
 
             Assert.Equal(new bool[] { true, false }, answers.ToArray());
             Assert.DoesNotContain("MessageText", Pointer.PrintScreen());
@@ -56,12 +34,12 @@ namespace DiceBreaker.Tests
         [Fact]
         public void TheBattleShopOffersThePlayersDiceAndBuyingSpendsDiamonds()
         {
-            Player player = StartGame();
+            Player player = TestGame.StartLocal();
             player.Equipment[1] = EquipmentItem.CreateDiceOfType(ItemType.add_potion);
-            Tap("StartButton");
-            Tap("episode_00");
-            Tap("Battle1");
-            Tap("NoButton");
+            TestGame.Tap("StartButton");
+            TestGame.Tap("episode_00");
+            TestGame.Tap("Battle1");
+            TestGame.Tap("NoButton");
             for (int i = 0; i < 20 && !Pointer.Tap("BtnShopAction"); i++)
             {
                 Engine.Run(1f);
@@ -71,7 +49,7 @@ namespace DiceBreaker.Tests
             List<string> offered = new List<string>();
             for (int i = 0; i < 3; i++)
             {
-                offered.Add(Label("ProductName"));
+                offered.Add(TestGame.Label("ProductName"));
                 Assert.True(Pointer.Drag("ShopItems", -ShopItemsCarusel.ITEM_WIDTH, 0f));
                 Engine.Run(1f);
             }
@@ -80,24 +58,11 @@ namespace DiceBreaker.Tests
             CharacterTurnData turn = BattleManager.Instance.PlayerTurnData;
             turn.Diamonds = 3;
             Assert.True(Pointer.Drag("ShopItems", ShopItemsCarusel.ITEM_WIDTH, 0f));
-            Tap("BuyBatton");
+            TestGame.Tap("BuyBatton");
 
             Assert.Equal(2, turn.Diamonds);
             Assert.Equal(1, turn.NumberOfPotions);
-            Assert.StartsWith("2", Label("ProductPrice"));
-        }
-
-        private static string Label(string name)
-        {
-            string prefix = "Text " + name + ": ";
-            foreach (string line in Pointer.PrintScreen().Split('\n'))
-            {
-                if (line.StartsWith(prefix))
-                {
-                    return line.Substring(prefix.Length);
-                }
-            }
-            return null;
+            Assert.StartsWith("2", TestGame.Label("ProductPrice"));
         }
     }
 }

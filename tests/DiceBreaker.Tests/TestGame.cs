@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using RallaLia.DiceBreaker;
+using RallaLia.DiceBreaker.Core;
+using StandIn;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace DiceBreaker.Tests
+{
+    // The game as the host starts it: its recipes, the splash scene, then three seconds of frames.
+    internal static class TestGame
+    {
+        public static string Start(string account, bool newFolders = true)
+        {
+            Engine.Reset();
+            if (newFolders)
+            {
+                Settings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "dicebreaker-" + Guid.NewGuid().ToString("N"));
+                Settings.SavedGamesFolder = Path.Combine(Settings.PersistentDataPath, "play-games");
+            }
+            Settings.SignedInAccount = account;
+            DiceBreaker.Host.Recipes.RegisterAll();
+            SceneManager.LoadScene("splash");
+            Engine.Run(3f);
+            return Pointer.PrintScreen();
+        }
+
+        // No account: the player accepts the local save and comes to the main menu.
+        public static Player StartLocal(bool newFolders = true)
+        {
+            Start(null, newFolders);
+            Tap("YesButton");
+            return GameManager.Instance.GetPlayer();
+        }
+
+        public static void Tap(string name)
+        {
+            Assert.True(Pointer.Tap(name), name);
+            Engine.Run(3f);
+        }
+
+        public static string Label(string name)
+        {
+            string prefix = "Text " + name + ": ";
+            foreach (string line in Pointer.PrintScreen().Split('\n'))
+            {
+                if (line.StartsWith(prefix))
+                {
+                    return line.Substring(prefix.Length);
+                }
+            }
+            return null;
+        }
+    }
+}
