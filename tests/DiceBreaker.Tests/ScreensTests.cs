@@ -80,6 +80,16 @@ namespace DiceBreaker.Tests
             Assert.Equal(ItemLevel.Lv2, player.Bag[0].Level);
             Assert.Equal(ItemType.add_potion, player.Bag[0].Type);
             Assert.Null(player.Bag[3]);
+
+            // Dice of other levels do not fuse.
+            player.Bag[3] = EquipmentItem.CreateDiceOfType(ItemType.add_potion);
+            ScreensManager.Instance.NavigateTo(typeof(DiceFusionScreen), null);
+            Engine.Run(3f);
+            TestGame.Tap("Dice1");
+            TestGame.Tap("Dice4");
+            TestGame.Tap("FuseButton");
+            Assert.Equal(ItemLevel.Lv2, player.Bag[0].Level);
+            Assert.Equal(ItemLevel.Lv1, player.Bag[3].Level);
         }
 
         [Fact]

@@ -31,5 +31,37 @@ namespace DiceBreaker.Tests
             Assert.NotEmpty(Directory.GetFiles(Settings.SavedGamesFolder, "DB_*", SearchOption.AllDirectories));
             Assert.False(File.Exists(Path.Combine(Settings.PersistentDataPath, "save.json")));
         }
+
+        [Fact]
+        public void OfflineTheGameWaitsForTheInternet()
+        {
+            Settings.Offline = true;
+            try
+            {
+                Assert.Contains("Text MessageText: No internet connection.", TestGame.Start(null));
+                Assert.False(File.Exists(Path.Combine(Settings.PersistentDataPath, "manifest.json")));
+            }
+            finally
+            {
+                Settings.Offline = false;
+            }
+            TestGame.Tap("OkButton");
+            Engine.Run(5f);
+
+            Assert.Contains("Button YesButton", Pointer.PrintScreen());
+            Assert.True(File.Exists(Path.Combine(Settings.PersistentDataPath, "manifest.json")));
+        }
+
+        [Fact]
+        public void DecliningTheLocalSaveOrAnUnreadableSaveQuits()
+        {
+            TestGame.Start(null);
+            TestGame.Tap("NoButton");
+            Assert.True(Engine.QuitRequested);
+
+            File.WriteAllText(Path.Combine(Settings.PersistentDataPath, "save.json"), "not a save");
+            TestGame.StartLocal(false);
+            Assert.True(Engine.QuitRequested);
+        }
     }
 }

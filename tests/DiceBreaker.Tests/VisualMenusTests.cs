@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using RallaLia.DiceBreaker;
+using RallaLia.DiceBreaker.Comics;
 using RallaLia.DiceBreaker.Core;
 using RallaLia.DiceBreaker.Screens;
 using StandIn;
@@ -25,6 +26,33 @@ namespace DiceBreaker.Tests
                 Engine.Run(3f);
             }
             Assert.True(ended);
+        }
+
+        [Fact]
+        public void AScriptWithAnUnknownCommandIsRefused()
+        {
+            FormatException error = Assert.Throws<FormatException>(() => CommandsParser.Parse("frame\nfly away"));
+            Assert.Contains("2", error.Message);
+        }
+
+        [Fact]
+        public void BuyingABoxInTheShopSpendsTheCash()
+        {
+            Player player = TestGame.StartLocal();
+            player.Cash = 300;
+            TestGame.Tap("StartButton");
+            TestGame.Tap("ShowShopButton");
+            TestGame.Tap("large_box");
+            TestGame.Tap("BuyBoxButton");
+
+            Assert.Equal(50, player.Cash);
+            Assert.Equal(DiceBoxSize.Large, player.Boxes[0]);
+            Assert.Equal("50", TestGame.Label("Cash"));
+
+            // Not enough cash for another one.
+            TestGame.Tap("BuyBoxButton");
+            Assert.Equal(50, player.Cash);
+            Assert.Single(player.Boxes);
         }
 
         [Fact]
