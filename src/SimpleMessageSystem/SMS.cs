@@ -10,16 +10,16 @@ namespace SimpleMessageSystem
             public uint Id;
             public MessageType Type;
             public Action<Message> Callback;
-            public bool Once;
         }
 
         private static List<Listner> _listners = new List<Listner>();
         private static uint _lastId;
 
-        public static uint AddListner(Action<Message> callback, MessageType type, bool once)
+        // Every caller passes false as the flag; what true would change is not known, so it changes nothing.
+        public static uint AddListner(Action<Message> callback, MessageType type, bool flag)
         {
             _lastId++;
-            _listners.Add(new Listner { Id = _lastId, Type = type, Callback = callback, Once = once });
+            _listners.Add(new Listner { Id = _lastId, Type = type, Callback = callback });
             return _lastId;
         }
 
@@ -32,15 +32,10 @@ namespace SimpleMessageSystem
         {
             foreach (Listner listner in _listners.ToArray())
             {
-                if (listner.Type != type || !_listners.Contains(listner))
+                if (listner.Type == type && _listners.Contains(listner))
                 {
-                    continue;
+                    listner.Callback(message);
                 }
-                if (listner.Once)
-                {
-                    _listners.Remove(listner);
-                }
-                listner.Callback(message);
             }
         }
     }

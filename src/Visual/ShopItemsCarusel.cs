@@ -20,6 +20,7 @@ namespace RallaLia.DiceBreaker.Visual
 
         public BattleShopItem SelectedItem { get; private set; }
 
+        // The items that have a ShopItemName to show; the others have none.
         private BattleShopItem[] _items =
         {
             new PotionItem(),
@@ -111,7 +112,7 @@ namespace RallaLia.DiceBreaker.Visual
         {
             for (int i = 0; i < _slots.Count; i++)
             {
-                _slots[i].Position = i - _selectedIndex - _drag / ITEM_WIDTH;
+                _slots[i].Position = i - _selectedIndex + _drag / ITEM_WIDTH;
             }
         }
 

@@ -1,5 +1,3 @@
-using RallaLia.DiceBreaker.Core;
-
 namespace RallaLia.DiceBreaker.Visual
 {
     public class SpecialAttackActivatorButton : ActivatorButton

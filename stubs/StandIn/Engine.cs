@@ -88,12 +88,10 @@ namespace StandIn
                 AsyncOperation load = SceneLoads[0];
                 if (!load.allowSceneActivation)
                 {
-                    load.progress = 0.9f;
                     break;
                 }
                 SceneLoads.RemoveAt(0);
                 Load(load.sceneName, load.mode);
-                load.progress = 1f;
                 load.done = true;
             }
             foreach (Behaviour b in Behaviours.ToArray())
@@ -267,13 +265,10 @@ namespace StandIn
             }
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (FieldInfo field in typeof(RequireComponent).GetFields())
+                Type required = require.m_Type0;
+                if (!required.IsAbstract && FindComponent(go, required) == null)
                 {
-                    Type required = field.GetValue(require) as Type;
-                    if (required != null && !required.IsAbstract && FindComponent(go, required) == null)
-                    {
-                        AddComponent(go, required, fill);
-                    }
+                    AddComponent(go, required, fill);
                 }
             }
             Component c = (Component)Activator.CreateInstance(type, true);

@@ -16,7 +16,5 @@ namespace UnityEngine
         {
             get { return done; }
         }
-
-        public float progress { get; internal set; }
     }
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         Unloaded,
         Loading,
-        Loaded,
-        Failed
+        Loaded
     }
 }

@@ -1,16 +1,8 @@
-// Stand-in for UnityEngine.Bounds (Unity engine): an axis-aligned box.
+// Stand-in for UnityEngine.Bounds (Unity engine): an axis-aligned box; only its size is asked for.
 namespace UnityEngine
 {
     public struct Bounds
     {
-        public Bounds(Vector3 center, Vector3 size)
-        {
-            this.center = center;
-            this.size = size;
-        }
-
-        public Vector3 center { get; set; }
-
         public Vector3 size { get; set; }
     }
 }

@@ -12,28 +12,23 @@ namespace UnityEngine
             orthographicSize = 5f;
         }
 
-        // The first enabled camera tagged MainCamera, else the first enabled camera.
+        // The first enabled camera tagged MainCamera.
         public static Camera main
         {
             get
             {
-                Camera first = null;
                 foreach (GameObject go in StandIn.Engine.Objects())
                 {
                     foreach (Component c in go.components)
                     {
                         Camera camera = c as Camera;
-                        if (camera != null && camera.isActiveAndEnabled)
+                        if (camera != null && camera.isActiveAndEnabled && go.CompareTag("MainCamera"))
                         {
-                            if (go.CompareTag("MainCamera"))
-                            {
-                                return camera;
-                            }
-                            first = first ?? camera;
+                            return camera;
                         }
                     }
                 }
-                return first;
+                return null;
             }
         }
 

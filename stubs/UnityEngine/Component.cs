@@ -21,11 +21,6 @@ namespace UnityEngine
             return go.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return go.GetComponentInChildren<T>();
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return go.GetComponentsInChildren<T>();

@@ -65,11 +65,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return string.Format("{0} ({1})", name, GetType().FullName);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             if (!original)

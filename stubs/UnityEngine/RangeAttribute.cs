@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.RangeAttribute (Unity engine): the range the editor allows for a number field.
+// Stand-in for UnityEngine.RangeAttribute (Unity engine): the range the editor allows for a number field (there is no editor here, so it is not kept).
 using System;
 
 namespace UnityEngine
@@ -6,13 +6,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min;
-        public readonly float max;
-
         public RangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
     }
 }

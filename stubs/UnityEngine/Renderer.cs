@@ -14,14 +14,16 @@ namespace UnityEngine
 
         public bool enabled { get; set; }
 
-        // World-space box around the drawn content, ignoring rotation.
+        // The world-space size of the drawn content, ignoring rotation.
         public Bounds bounds
         {
             get
             {
                 Vector3 size = ContentSize;
                 Vector3 scale = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(size.x * scale.x, size.y * scale.y, size.z * scale.z));
+                Bounds bounds = new Bounds();
+                bounds.size = new Vector3(size.x * scale.x, size.y * scale.y, size.z * scale.z);
+                return bounds;
             }
         }
 

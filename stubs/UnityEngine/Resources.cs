@@ -38,7 +38,6 @@ namespace UnityEngine
         {
             AsyncOperation operation = new AsyncOperation();
             operation.done = true;
-            operation.progress = 1f;
             return operation;
         }
     }

@@ -24,7 +24,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return _parent; }
-            set { SetParent(value, true); }
         }
 
         public Vector3 position
@@ -47,12 +46,10 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 right
         {
-            get { return rotation * Vector3.right; }
             set { rotation = FromToRotation(Vector3.right, value); }
         }
 
@@ -101,15 +98,7 @@ namespace UnityEngine
 
         public void Rotate(float x, float y, float z, Space relativeTo)
         {
-            Quaternion turn = Quaternion.Euler(x, y, z);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = Multiply(localRotation, turn);
-            }
-            else
-            {
-                rotation = Multiply(turn, rotation);
-            }
+            localRotation = Multiply(localRotation, Quaternion.Euler(x, y, z));
         }
 
         public void Translate(float x, float y, float z)

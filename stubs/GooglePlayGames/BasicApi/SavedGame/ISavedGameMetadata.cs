@@ -9,10 +9,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         string Filename { get; }
 
-        string Description { get; }
-
         TimeSpan TotalTimePlayed { get; }
-
-        DateTime LastModifiedTimestamp { get; }
     }
 }
