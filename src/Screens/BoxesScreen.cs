@@ -72,6 +72,14 @@ namespace RallaLia.DiceBreaker.Screens
             GameManager gameManager = Singleton<GameManager>.Instance;
             Player player = gameManager.GetPlayer();
             EquipmentItem[] items = gameManager.GetItemsFromBox(player.Boxes[index]);
+
+            // The bag must have room for all the dice: a box stays closed rather than lose them.
+            if (System.Array.FindAll(player.Bag, item => item == null).Length < items.Length)
+            {
+                SoundManager.PlayCantBuyItemSound();
+                return;
+            }
+
             player.Boxes.RemoveAt(index);
 
             for (int i = 0; i < _dices.Count; i++)

@@ -151,8 +151,14 @@ namespace StandIn
         }
 
         // A CanvasGroup up the hierarchy that does not block raycasts lets the pointer through the object.
+        // So does a disabled 2D collider: the physics raycaster hits only enabled ones.
         private static bool Blocked(GameObject target)
         {
+            Collider2D collider = Engine.FindComponent(target, typeof(Collider2D)) as Collider2D;
+            if (collider != null && !collider.enabled)
+            {
+                return true;
+            }
             for (Transform t = target.transform; t != null; t = t.parent)
             {
                 CanvasGroup group = Engine.FindComponent(t.gameObject, typeof(CanvasGroup)) as CanvasGroup;

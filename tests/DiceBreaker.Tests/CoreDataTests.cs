@@ -119,11 +119,11 @@ namespace DiceBreaker.Tests
         public void BoxPricesGrowWithBoxesBought()
         {
             Player player = StartGame("player@example.com").Player;
-            Assert.Equal(100, GameManager.Instance.GetBoxPrice(DiceBoxSize.Small));
+            Assert.Equal(20, GameManager.Instance.GetBoxPrice(DiceBoxSize.Small));
             player.AddNewBox(DiceBoxSize.Small);
             player.AddNewBox(DiceBoxSize.Small);
-            Assert.Equal(121, GameManager.Instance.GetBoxPrice(DiceBoxSize.Small));
-            Assert.Equal(250, GameManager.Instance.GetBoxPrice(DiceBoxSize.Large));
+            Assert.Equal(24, GameManager.Instance.GetBoxPrice(DiceBoxSize.Small));
+            Assert.Equal(50, GameManager.Instance.GetBoxPrice(DiceBoxSize.Large));
             Assert.Equal(2, player.Boxes.Count);
         }
 

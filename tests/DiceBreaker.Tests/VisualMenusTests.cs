@@ -39,19 +39,19 @@ namespace DiceBreaker.Tests
         public void BuyingABoxInTheShopSpendsTheCash()
         {
             Player player = TestGame.StartLocal();
-            player.Cash = 300;
+            player.Cash = 60;
             TestGame.Tap("StartButton");
             TestGame.Tap("ShowShopButton");
             TestGame.Tap("large_box");
             TestGame.Tap("BuyBoxButton");
 
-            Assert.Equal(50, player.Cash);
+            Assert.Equal(10, player.Cash);
             Assert.Equal(DiceBoxSize.Large, player.Boxes[0]);
-            Assert.Equal("50", TestGame.Label("Cash"));
+            Assert.Equal("10", TestGame.Label("Cash"));
 
             // Not enough cash for another one.
             TestGame.Tap("BuyBoxButton");
-            Assert.Equal(50, player.Cash);
+            Assert.Equal(10, player.Cash);
             Assert.Single(player.Boxes);
         }
 
