@@ -71,11 +71,7 @@ namespace DiceBreaker.Tests
             Player player = TestGame.StartLocal();
             player.Bag[0] = EquipmentItem.CreateDiceOfType(ItemType.add_potion);
             player.Bag[3] = EquipmentItem.CreateDiceOfType(ItemType.add_potion);
-            ScreensManager.Instance.NavigateTo(typeof(DiceFusionScreen), null);
-            Engine.Run(3f);
-            TestGame.Tap("Dice1");
-            TestGame.Tap("Dice4");
-            TestGame.Tap("FuseButton");
+            FuseBagDice1And4();
 
             Assert.Equal(ItemLevel.Lv2, player.Bag[0].Level);
             Assert.Equal(ItemType.add_potion, player.Bag[0].Type);
@@ -83,13 +79,18 @@ namespace DiceBreaker.Tests
 
             // Dice of other levels do not fuse.
             player.Bag[3] = EquipmentItem.CreateDiceOfType(ItemType.add_potion);
+            FuseBagDice1And4();
+            Assert.Equal(ItemLevel.Lv2, player.Bag[0].Level);
+            Assert.Equal(ItemLevel.Lv1, player.Bag[3].Level);
+        }
+
+        private static void FuseBagDice1And4()
+        {
             ScreensManager.Instance.NavigateTo(typeof(DiceFusionScreen), null);
             Engine.Run(3f);
             TestGame.Tap("Dice1");
             TestGame.Tap("Dice4");
             TestGame.Tap("FuseButton");
-            Assert.Equal(ItemLevel.Lv2, player.Bag[0].Level);
-            Assert.Equal(ItemLevel.Lv1, player.Bag[3].Level);
         }
 
         [Fact]
