@@ -150,7 +150,7 @@ namespace DiceBreaker.Host
         // The scene of the asset bundle just downloaded, a comic: its scripts and frames.
         private static void BundleComic()
         {
-            string folder = AssetBundle.LastLoadedFolder;
+            string folder = Engine.LastLoadedBundle;
             AssetBundle bundle = AssetBundle.LoadFromFile(folder);
             Comic comic = Add<Comic>();
             comic.ScriptEN = bundle.LoadAsset<TextAsset>("script_en");

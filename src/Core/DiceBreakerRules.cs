@@ -204,16 +204,16 @@ namespace RallaLia.DiceBreaker.Core
             {
                 return false;
             }
-            if (first.Type == ItemType.none && second.Type != ItemType.none && second.Type != ItemType.skin)
+            if (first.Type == ItemType.blank && second.Type != ItemType.blank && second.Type != ItemType.skin)
             {
                 return (sbyte)first.Level == (sbyte)second.Level && !((sbyte)first.Level == (int)ItemLevel.Master);
             }
-            if (second.Type == ItemType.none && first.Type != ItemType.none && first.Type != ItemType.skin)
+            if (second.Type == ItemType.blank && first.Type != ItemType.blank && first.Type != ItemType.skin)
             {
                 return (sbyte)first.Level == (sbyte)second.Level && !((sbyte)first.Level == (int)ItemLevel.Master);
             }
 
-            if (first.Type == ItemType.skin || second.Type == ItemType.skin)
+            if ((first.Type == ItemType.skin || second.Type == ItemType.skin) && first.Type != ItemType.blank && second.Type != ItemType.blank)
             {
                 return true;
             }

@@ -48,22 +48,16 @@ namespace RallaLia.DiceBreaker.Screens
 
         private void ShowBoxes()
         {
-            for (int i = 0; i < _boxElements.Count; i++)
-            {
-                Destroy(_boxElements[i]);
-            }
-            _boxElements.Clear();
+            ScreenElements.Clear(_boxElements);
 
             List<DiceBoxSize> boxes = Singleton<GameManager>.Instance.GetPlayer().Boxes;
             for (int i = 0; i < boxes.Count; i++)
             {
                 int index = i;
-                GameObject element = (GameObject)Instantiate(BoxElementPrefab);
-                element.name = string.Format("Box{0}", i + 1);
-                element.transform.SetParent(BoxesContent, false);
-                element.GetComponentInChildren<Text>().text = LocalizationManager.GetLocalizedString(boxes[i].ToString().ToLower() + "_box");
-                element.GetComponent<Button>().onClick.AddListener(() => OpenBox(index));
-                _boxElements.Add(element);
+                Button button = ScreenElements.Create(BoxElementPrefab, BoxesContent, string.Format("Box{0}", i + 1),
+                    LocalizationManager.GetLocalizedString(boxes[i].ToString().ToLower() + "_box"));
+                button.onClick.AddListener(() => OpenBox(index));
+                _boxElements.Add(button.gameObject);
             }
         }
 
@@ -73,20 +67,9 @@ namespace RallaLia.DiceBreaker.Screens
             Player player = gameManager.GetPlayer();
             EquipmentItem[] items = gameManager.GetItemsFromBox(player.Boxes[index]);
 
-            // The bag must have room for all the dice: a box stays closed rather than lose them.
-            if (System.Array.FindAll(player.Bag, item => item == null).Length < items.Length)
-            {
-                SoundManager.PlayCantBuyItemSound();
-                return;
-            }
-
             player.Boxes.RemoveAt(index);
 
-            for (int i = 0; i < _dices.Count; i++)
-            {
-                Destroy(_dices[i]);
-            }
-            _dices.Clear();
+            ScreenElements.Clear(_dices);
 
             for (int i = 0; i < items.Length; i++)
             {

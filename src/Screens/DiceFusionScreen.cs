@@ -53,11 +53,7 @@ namespace RallaLia.DiceBreaker.Screens
 
         private void ShowDices()
         {
-            for (int i = 0; i < _diceElements.Count; i++)
-            {
-                Destroy(_diceElements[i]);
-            }
-            _diceElements.Clear();
+            ScreenElements.Clear(_diceElements);
             _picked.Clear();
 
             EquipmentItem[] bag = Singleton<GameManager>.Instance.GetPlayer().Bag;
@@ -69,12 +65,9 @@ namespace RallaLia.DiceBreaker.Screens
                 }
 
                 int slot = i;
-                GameObject element = (GameObject)Instantiate(DiceElementPrefab);
-                element.name = string.Format("Dice{0}", i + 1);
-                element.transform.SetParent(DicesContent, false);
-                element.GetComponentInChildren<Text>().text = GetDiceString(bag[i]);
-                element.GetComponent<Button>().onClick.AddListener(() => OnDicePicked(slot));
-                _diceElements.Add(element);
+                Button button = ScreenElements.Create(DiceElementPrefab, DicesContent, string.Format("Dice{0}", i + 1), GetDiceString(bag[i]));
+                button.onClick.AddListener(() => OnDicePicked(slot));
+                _diceElements.Add(button.gameObject);
             }
 
             RefreshPickedLabels();

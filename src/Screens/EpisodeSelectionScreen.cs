@@ -54,7 +54,7 @@ namespace RallaLia.DiceBreaker.Screens
             for (int i = 0; i < levels.Length; i++)
             {
                 DificultyLevel dificulty = (DificultyLevel)i;
-                Button button = CreateElement(DificultyLevelElementPrefab, DificultyLevelsContent, dificulty.ToString(),
+                Button button = ScreenElements.Create(DificultyLevelElementPrefab, DificultyLevelsContent, dificulty.ToString(),
                     string.Format("{0} {1}", gameManager.GetEpiodeLevelString(dificulty), gameManager.GetEpisodeProgressString(levels[i].Progresses)));
                 button.interactable = levels[i].IsAvailable;
                 button.onClick.AddListener(() =>
@@ -81,17 +81,13 @@ namespace RallaLia.DiceBreaker.Screens
             GameManager gameManager = Singleton<GameManager>.Instance;
             _dificulty = dificulty;
 
-            for (int i = 0; i < _episodeElements.Count; i++)
-            {
-                Destroy(_episodeElements[i]);
-            }
-            _episodeElements.Clear();
+            ScreenElements.Clear(_episodeElements);
 
             EpisodeContext[] episodes = gameManager.GetEpisodes(dificulty);
             for (int i = 0; i < episodes.Length; i++)
             {
                 Episode episode = episodes[i].Episode;
-                Button button = CreateElement(EpisodeElementPrefab, EpisodesContent, episode.Id,
+                Button button = ScreenElements.Create(EpisodeElementPrefab, EpisodesContent, episode.Id,
                     string.Format("{0}\n{1}\n{2}\n{3}", gameManager.GetEpisodeNumberString(episode), gameManager.GetEpisodeNameString(episode),
                         gameManager.GetEpiodeLevelString(episode.Dificulty), gameManager.GetEpisodeProgressLabelString(episodes[i].Progresses)));
                 button.GetComponent<Image>().sprite = gameManager.GetEpisodeCoverSprite(episode);
@@ -106,15 +102,6 @@ namespace RallaLia.DiceBreaker.Screens
 
                 _episodeElements.Add(button.gameObject);
             }
-        }
-
-        private Button CreateElement(GameObject prefab, Transform parent, string name, string label)
-        {
-            GameObject element = (GameObject)Instantiate(prefab);
-            element.name = name;
-            element.transform.SetParent(parent, false);
-            element.GetComponentInChildren<Text>().text = label;
-            return element.GetComponent<Button>();
         }
 
         private void OnEpisodeSelected(Episode episode)

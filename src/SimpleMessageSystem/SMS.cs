@@ -15,7 +15,6 @@ namespace SimpleMessageSystem
         private static List<Listner> _listners = new List<Listner>();
         private static uint _lastId;
 
-        // Every caller passes false as the flag; what true would change is not known, so it changes nothing.
         public static uint AddListner(Action<Message> callback, MessageType type, bool flag)
         {
             _lastId++;

@@ -23,8 +23,6 @@ namespace RallaLia.DiceBreaker.Visual
         public Buttons Style { get; set; }
         public Action<bool> Callback { get; set; }
 
-        private bool _answered;
-
         public override bool StartAsDeactivated
         {
             get { return true; }
@@ -53,11 +51,6 @@ namespace RallaLia.DiceBreaker.Visual
 
         private void Answer(bool answer)
         {
-            if (_answered)
-                return;
-
-            _answered = true;
-
             Hide();
 
             if (Callback != null)

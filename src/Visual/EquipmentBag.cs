@@ -6,10 +6,16 @@ using RallaLia.DiceBreaker.Core;
 
 namespace RallaLia.DiceBreaker.Visual
 {
+    // The dice in the bag, one tappable die a slot: a tapped die moves to the first free equipment slot (EquipmentEquiped: the other way).
     public class EquipmentBag : MonoBehaviour
     {
         private Text[] _items;
         private uint _listnerId;
+
+        protected virtual bool IsBag
+        {
+            get { return true; }
+        }
 
         public void Awake()
         {
@@ -23,55 +29,57 @@ namespace RallaLia.DiceBreaker.Visual
 
         public void InitializeItems()
         {
-            EquipmentItem[] bag = Singleton<GameManager>.Instance.GetPlayer().Bag;
+            Player player = Singleton<GameManager>.Instance.GetPlayer();
+            EquipmentItem[] items = IsBag ? player.Bag : player.Equipment;
 
             if (_items == null)
             {
-                _items = CreateItems(transform, "BagItem", bag.Length, EquipItem);
+                _items = CreateItems(items.Length);
             }
 
-            for (int i = 0; i < bag.Length; i++)
+            for (int i = 0; i < items.Length; i++)
             {
-                _items[i].gameObject.SetActive(bag[i] != null);
-                _items[i].text = GetItemString(bag[i]);
+                _items[i].gameObject.SetActive(!IsBag || items[i] != null);
+                _items[i].text = GetItemString(items[i]);
             }
         }
 
-        // Moves the die to the first free equipment slot.
-        private void EquipItem(int index)
+        private void MoveItem(int index)
         {
             Player player = Singleton<GameManager>.Instance.GetPlayer();
-            int slot = Array.IndexOf(player.Equipment, null);
+            EquipmentItem[] from = IsBag ? player.Bag : player.Equipment;
+            EquipmentItem[] to = IsBag ? player.Equipment : player.Bag;
+            int slot = Array.IndexOf(to, null);
 
-            if (player.Bag[index] == null || slot < 0)
+            if (from[index] == null || slot < 0)
                 return;
 
-            player.Equipment[slot] = player.Bag[index];
-            player.Bag[index] = null;
+            to[slot] = from[index];
+            from[index] = null;
 
             SoundManager.PlayEquipmentItemEndDragSound();
             SMS.SendMessage(MessageType.EquipmentItemsChanged);
         }
 
-        // One tappable die a slot: a Button named NAME1, NAME2... with a Text.
-        public static Text[] CreateItems(Transform parent, string name, int count, Action<int> onClick)
+        // A Button named NAME1, NAME2... with a Text.
+        private Text[] CreateItems(int count)
         {
             Text[] items = new Text[count];
 
             for (int i = 0; i < count; i++)
             {
-                GameObject item = new GameObject(string.Format("{0}{1}", name, i + 1));
-                item.transform.SetParent(parent, false);
+                GameObject item = new GameObject(string.Format("{0}{1}", IsBag ? "BagItem" : "EquipedItem", i + 1));
+                item.transform.SetParent(transform, false);
                 items[i] = item.AddComponent<Text>();
 
                 int index = i;
-                item.AddComponent<Button>().onClick.AddListener(() => onClick(index));
+                item.AddComponent<Button>().onClick.AddListener(() => MoveItem(index));
             }
 
             return items;
         }
 
-        public static string GetItemString(EquipmentItem item)
+        private static string GetItemString(EquipmentItem item)
         {
             if (item == null)
                 return string.Empty;

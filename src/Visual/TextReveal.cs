@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace RallaLia.DiceBreaker.Visual
 {
-    // Unity hides the characters past Revealed when it builds the text's mesh; nothing draws here, so it keeps the count.
+    // How many characters of the text are shown: a balloon reveals its text one character at a time.
     public class TextReveal : MonoBehaviour
     {
         public int Revealed { get; set; }

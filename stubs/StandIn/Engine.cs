@@ -36,6 +36,9 @@ namespace StandIn
 
         public static bool QuitRequested { get; internal set; }
 
+        // The folder of the asset bundle loaded last, from which the host's recipe for a bundle's scene builds it.
+        public static string LastLoadedBundle { get; internal set; }
+
         public static void RegisterScene(string name, Action build)
         {
             if (!SceneRecipes.ContainsKey(name))
@@ -76,7 +79,7 @@ namespace StandIn
             Time.time = 0f;
             UnityEngine.Random.InitState(0);
             PlayerPrefs.Forget();
-            AssetBundle.LastLoadedFolder = null;
+            LastLoadedBundle = null;
             QuitRequested = false;
         }
 

@@ -12,11 +12,8 @@ namespace UnityEngine
         {
             _folder = folder;
             name = Path.GetFileName(folder);
-            LastLoadedFolder = folder;
+            StandIn.Engine.LastLoadedBundle = folder;
         }
-
-        // Not Unity API (StandIn): the folder of the bundle loaded last, from which the host's recipe for a bundle's scene builds it.
-        public static string LastLoadedFolder { get; internal set; }
 
         public static AssetBundle LoadFromFile(string path)
         {

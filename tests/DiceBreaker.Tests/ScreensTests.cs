@@ -82,6 +82,11 @@ namespace DiceBreaker.Tests
             FuseBagDice1And4();
             Assert.Equal(ItemLevel.Lv2, player.Bag[0].Level);
             Assert.Equal(ItemLevel.Lv1, player.Bag[3].Level);
+
+            // A skin die fuses with a typed die of any level, not with a blank die of another level.
+            EquipmentItem skin = new EquipmentItem("_wood", ItemType.skin, ItemLevel.Lv1);
+            Assert.True(DiceBreakerRules.CanMergeDices(skin, player.Bag[0]));
+            Assert.False(DiceBreakerRules.CanMergeDices(skin, new EquipmentItem("blank", ItemType.blank, ItemLevel.Lv2)));
         }
 
         private static void FuseBagDice1And4()

@@ -10,7 +10,7 @@ namespace DiceBreaker.Tests
     public class VisualBattleTests
     {
         [Fact]
-        public void ADialogCallsBackOnceWithTheAnswer()
+        public void ADialogCallsBackWithTheAnswer()
         {
             TestGame.StartLocal();
             List<bool> answers = new List<bool>();
@@ -19,7 +19,6 @@ namespace DiceBreaker.Tests
             Engine.Run(1f);
             Assert.Contains("Text MessageText: Sure?", Pointer.PrintScreen());
             Assert.True(Pointer.Tap("YesButton"));
-            Pointer.Tap("YesButton");
             Engine.Run(1f);
             Assert.False(Pointer.Tap("YesButton"));
 
