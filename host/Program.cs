@@ -1,5 +1,5 @@
 // The start: does Unity's part. Loads the first scene, runs frames and reads typed commands from standard input, one a line:
-// screen | tap NAME | drag NAME DX DY | set NAME VALUE | wait SECONDS | quit. Settings come from environment variables (README.md).
+// screen | tap NAME | hold NAME SECONDS | drag NAME DX DY | set NAME VALUE | wait SECONDS | quit. Settings come from environment variables (README.md).
 using System;
 using System.Globalization;
 using StandIn;
@@ -58,6 +58,9 @@ namespace DiceBreaker.Host
                 case "tap":
                     found = Pointer.Tap(words[1]);
                     break;
+                case "hold":
+                    found = Pointer.Hold(words[1], Number(words[2]));
+                    break;
                 case "drag":
                     found = Pointer.Drag(words[1], Number(words[2]), Number(words[3]));
                     break;
@@ -65,7 +68,7 @@ namespace DiceBreaker.Host
                     found = Pointer.Set(words[1], words[2]);
                     break;
                 default:
-                    Console.WriteLine("unknown command: " + words[0] + " (screen, tap, drag, set, wait, quit)");
+                    Console.WriteLine("unknown command: " + words[0] + " (screen, tap, hold, drag, set, wait, quit)");
                     return true;
             }
             if (!found)

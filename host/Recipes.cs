@@ -106,6 +106,15 @@ namespace DiceBreaker.Host
             fx.CLIP_CRITICAL_HIT = Clips("critical_hit");
             fx.CLIP_SUPER_CRITICAL_HIT = Clips("super_critical_hit");
             fx.FocusLinesEffect = Child<FocusLinesEffect>(fx, "FocusLinesEffect", typeof(ParticleSystem));
+            foreach (string field in new string[] { "_damageTextEffectPrefab", "_criticalTextEffectPrefab", "_superCriticalTextEffectPrefab", "_defendedTextEffectPrefab" })
+            {
+                Serialized(fx, field, Effect(field, typeof(DamageTextEffect)));
+            }
+            foreach (string field in new string[] { "_hitNormalAnimationPrefab", "_hitBlockedAnimationPrefab", "_hitCriticalAnimationPrefab",
+                "_hitSuperCriticalAnimationPrefab", "_hitLightingPrefabA", "_hitLightingPrefabB", "_hitLightingPrefabC" })
+            {
+                Serialized(fx, field, Effect(field, typeof(HitEffect)));
+            }
 
             BattleManager battle = Add<BattleManager>();
             battle.BtnAttackAction = Add<ButtonSelectAttack>("BtnAttackAction", typeof(Button));
@@ -186,6 +195,11 @@ namespace DiceBreaker.Host
                 AvatarBaseBehaviour avatar = (AvatarBaseBehaviour)go.AddComponent(behaviour);
                 avatar.DamageIndicators = new DamageLevelIndicator[0];
 
+                PlayerBehaviour player = avatar as PlayerBehaviour;
+                if (player != null)
+                {
+                    player.SuperAttackEffectPrefab = Effect("SuperAttackEffect", typeof(SuperAttackEffect));
+                }
                 MegaLeaderBehaviour megaLeader = avatar as MegaLeaderBehaviour;
                 MadScientistBehaviour madScientist = avatar as MadScientistBehaviour;
                 if (megaLeader != null)
@@ -205,12 +219,19 @@ namespace DiceBreaker.Host
                 {
                     mummy.FakeDiceBreakerBehaviour = (OpponentBehaviour)avatar;
                     mummy.CLIP_SWIPE_CUT = Clips("swipe_cut");
+                    mummy.MummyCutTarget = Child<CutTarget>(avatar, "MummyCutTarget");
+                    mummy.MummyCutTarget.CutEffectPrefab = Effect("CutEffect", typeof(CutEffect));
                     BandageTentacles tentacles = Child<BandageTentacles>(avatar, "Tentacles");
                     tentacles.Tentacles = new BandageTentacle[4];
                     for (int i = 0; i < tentacles.Tentacles.Length; i++)
                     {
                         Transform pivot = Child<Transform>(tentacles, "Pivot" + (i + 1));
                         tentacles.Tentacles[i] = Child<BandageTentacle>(pivot, "Tentacle" + (i + 1), typeof(Animator), typeof(Collider2D));
+                        // The clips: idle begins with OnBeginIdleState, the attack hits the player unless the tentacle is tapped first.
+                        Animator animator = tentacles.Tentacles[i].GetComponent<Animator>();
+                        Engine.DeclareState(animator, null, 1f, "OnBeginIdleState", 0f);
+                        Engine.DeclareState(animator, "ATTACK", 2f, "OnPlayerHit", 1f);
+                        Engine.DeclareState(animator, "HIT", 0.5f, null, 0f);
                     }
                     go.GetComponent<FakeDiceBreakerAttack>().Tentacles = tentacles;
                 }
@@ -218,12 +239,56 @@ namespace DiceBreaker.Host
                 if (girl != null)
                 {
                     girl.FireballsAttack = Child<FireballsAttack>(avatar, "FireballsAttack");
+                    Fireballs(girl.FireballsAttack);
                     girl.FireballsAttack.Ammo = Child<FireballAmmo>(girl.FireballsAttack, "Ammo");
                     Serialized(girl.FireballsAttack.Ammo, "_cellFills", Children<Image>(girl.FireballsAttack.Ammo, "Cell", 4));
                     girl.MegaBlastAttack = Child<MegaBlastAttack>(avatar, "MegaBlastAttack", typeof(Animator), typeof(Collider2D), typeof(ShakeIt));
                 }
                 return go;
             });
+        }
+
+        // The fireballs fly between the opponent's side (y 8) and the player's (y -7); whichever reaches the other side's FireballKiller hits.
+        private static void Fireballs(FireballsAttack attack)
+        {
+            attack.PlayerFireballPrefab = Fireball("PlayerFireball", true);
+            attack.OpponentFireballPrefab = Fireball("OpponentFireball", false);
+            attack.MinPosition = new Vector3(-3f, 8f, 0f);
+            attack.MaxPosition = new Vector3(3f, 8f, 0f);
+            attack.PlayerEmissionPositionY = -7f;
+            foreach (float y in new float[] { 10f, -9f })
+            {
+                BoxCollider2D killer = Child<BoxCollider2D>(attack, "FireballKiller");
+                killer.size = new Vector2(20f, 1f);
+                killer.transform.localPosition = new Vector3(0f, y, 0f);
+                killer.gameObject.tag = "FireballKiller";
+            }
+        }
+
+        private static GameObject Fireball(string tag, bool player)
+        {
+            GameObject go = Make(tag, typeof(CircleCollider2D));
+            go.tag = tag;
+            go.GetComponent<CircleCollider2D>().isTrigger = true;
+            go.AddComponent<Fireball>().IsPlayerFireball = player;
+            return go;
+        }
+
+        // A pooled effect's prefab: its clip returns it to its pool when it ends.
+        private static GameObject Effect(string name, Type effect)
+        {
+            Engine.RegisterPrefab("Effects/" + name, delegate
+            {
+                GameObject go = Make(name, typeof(Animator), effect);
+                Engine.DeclareState(go.GetComponent<Animator>(), null, 0.5f, "ReturnToPool", 0.5f);
+                DamageTextEffect text = go.GetComponent<DamageTextEffect>();
+                if (text != null)
+                {
+                    text._Animator = go.GetComponent<Animator>();
+                }
+                return go;
+            });
+            return Resources.Load<GameObject>("Effects/" + name);
         }
 
         private static void Screen<T>(string scene, bool navigationBar, Action<T> setup) where T : GameScreen

@@ -109,6 +109,7 @@ namespace StandIn
                     }
                 }
             }
+            Contacts();
             SendToStarted("Update");
             Coroutine.Step();
             SendToStarted("LateUpdate");
@@ -127,6 +128,66 @@ namespace StandIn
             for (int i = 0; i < frames && !QuitRequested; i++)
             {
                 Frame();
+            }
+        }
+
+        // An animator controller's state as the clip that Unity's scene data would give it runs: trigger starts the state (null: the default state,
+        // entered when the animator is enabled or rebound and when another declared state ends), which lasts length seconds and at eventTime calls
+        // the method named animationEvent (null: none) on the components of the animator's object.
+        public static void DeclareState(Animator animator, string trigger, float length, string animationEvent, float eventTime)
+        {
+            animator.Declare(trigger == null ? 0 : Animator.StringToHash(trigger), length, animationEvent, eventTime);
+        }
+
+        // A message to each component of the object: an animation event, a trigger contact.
+        internal static void SendToObject(GameObject go, string message, params object[] args)
+        {
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is Behaviour)
+                {
+                    Send((Behaviour)c, message, args);
+                }
+            }
+        }
+
+        // The plainest 2D physics: when two active colliders, one of them a trigger, begin to overlap, OnTriggerEnter2D goes to the components of each.
+        private static void Contacts()
+        {
+            List<Collider2D> colliders = new List<Collider2D>();
+            foreach (Behaviour b in Behaviours)
+            {
+                Collider2D c = b as Collider2D;
+                if (c != null && c.isActiveAndEnabled)
+                {
+                    colliders.Add(c);
+                }
+                else if (c != null)
+                {
+                    c.touching.Clear();
+                }
+            }
+            foreach (Collider2D a in colliders)
+            {
+                foreach (Collider2D b in colliders)
+                {
+                    if (a == b || !a.isTrigger || !a.isActiveAndEnabled || !b.isActiveAndEnabled)
+                    {
+                        continue;
+                    }
+                    if (!a.Overlaps(b))
+                    {
+                        a.touching.Remove(b);
+                        b.touching.Remove(a);
+                    }
+                    else if (!a.touching.Contains(b) || !b.touching.Contains(a))
+                    {
+                        a.touching.Add(b);
+                        b.touching.Add(a);
+                        SendToObject(a.gameObject, "OnTriggerEnter2D", b);
+                        SendToObject(b.gameObject, "OnTriggerEnter2D", a);
+                    }
+                }
             }
         }
 
@@ -153,7 +214,7 @@ namespace StandIn
             MethodInfo method;
             if (!methods.TryGetValue(message, out method))
             {
-                Type[] parameters = args.Length == 0 ? Type.EmptyTypes : new Type[] { typeof(int) };
+                Type[] parameters = args.Length == 0 ? Type.EmptyTypes : new Type[] { args[0] is int ? typeof(int) : typeof(Collider2D) };
                 for (Type t = type; method == null && t != typeof(Behaviour); t = t.BaseType)
                 {
                     method = t.GetMethod(message, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, parameters, null);

@@ -1,4 +1,4 @@
-// The touch screen and the renderer of the engine stand-in (not Unity API): taps, drags and value changes by object name, and the screen as text.
+// The touch screen and the renderer of the engine stand-in (not Unity API): taps, held presses, drags and value changes by object name, and the screen as text.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,8 +13,13 @@ namespace StandIn
     {
         private const int DragSteps = 5;
 
-        // Pointer down, up and click, sent as Unity's event system does: to the nearest object up the hierarchy that handles each.
         public static bool Tap(string objectName)
+        {
+            return Hold(objectName, 0f);
+        }
+
+        // Pointer down, the game run for that long, pointer up and click, sent as Unity's event system does: to the nearest object up the hierarchy that handles each.
+        public static bool Hold(string objectName, float seconds)
         {
             GameObject target = Find(objectName);
             if (target == null)
@@ -26,6 +31,7 @@ namespace StandIn
                 PointerEventData data = NewEvent(target);
                 GameObject pressed = Send<IPointerDownHandler>(Handler<IPointerDownHandler>(target), data, delegate (IPointerDownHandler h) { h.OnPointerDown(data); })
                     ?? ClickHandler(target);
+                Engine.Run(seconds);
                 Send<IPointerUpHandler>(pressed, data, delegate (IPointerUpHandler h) { h.OnPointerUp(data); });
                 if (pressed != null && pressed == ClickHandler(target))
                 {
@@ -94,6 +100,7 @@ namespace StandIn
                 foreach (Component c in go.components)
                 {
                     Text text = c as Text;
+                    Image image = c as Image;
                     if (text != null && text.enabled)
                     {
                         screen.AppendFormat("Text {0}: {1}\n", go.name, (text.text ?? "").Replace("\n", "\\n"));
@@ -101,6 +108,11 @@ namespace StandIn
                     else if (c is Button && ((Button)c).enabled)
                     {
                         screen.AppendFormat("Button {0}\n", go.name);
+                    }
+                    else if (image != null && image.enabled && image.fillSet)
+                    {
+                        string owner = go.transform.parent != null ? go.transform.parent.name + "/" : "";
+                        screen.AppendFormat(CultureInfo.InvariantCulture, "Fill {0}{1}: {2:0.##}\n", owner, go.name, image.fillAmount);
                     }
                 }
             }

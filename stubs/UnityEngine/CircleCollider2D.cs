@@ -9,5 +9,10 @@ namespace UnityEngine
         }
 
         public float radius { get; set; }
+
+        internal override Vector2 boxSize
+        {
+            get { return new Vector2(radius * 2f, radius * 2f); }
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using RallaLia.DiceBreaker;
 using RallaLia.DiceBreaker.Core;
+using RallaLia.DiceBreaker.Screens;
 using StandIn;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -32,6 +33,27 @@ namespace DiceBreaker.Tests
             Start(null, newFolders);
             Tap("YesButton");
             return GameManager.Instance.GetPlayer();
+        }
+
+        // A battle of the first level against that opponent, the first tutorial already offered.
+        public static void StartBattle(string opponentId)
+        {
+            StartLocal();
+            GameManager.Instance.Variables.SetBool("tutorial_1", true);
+            foreach (Episode episode in ProgressManager.Instance.Progress.Configuration.Episodes[0])
+            {
+                foreach (Battle first in episode.Battles)
+                {
+                    for (Battle battle = first; battle != null; battle = battle.ContinueWidth)
+                    {
+                        if (battle.OpponentId == opponentId)
+                        {
+                            ScreensManager.Instance.NavigateTo(typeof(BattleScreen), new BattleContext { Battle = battle });
+                        }
+                    }
+                }
+            }
+            Engine.Run(5f);
         }
 
         public static void Tap(string name)

@@ -29,6 +29,23 @@ namespace DiceBreaker.Tests
         }
 
         [Fact]
+        public void HoldingATutorialOffersToSkipIt()
+        {
+            TestGame.StartLocal();
+            bool ended = false;
+            ScreensManager.Instance.NavigateTo(typeof(TutorialScreen), new TutorialContext { TutorialId = "tutorial_1", AfterTutorialCallback = () => ended = true });
+            Engine.Run(3f);
+            Assert.True(Pointer.Hold("TutorialScreen", 1f));
+            Assert.Contains("Text MessageText: Do you really want to skip the tutorial?", Pointer.PrintScreen());
+
+            TestGame.Tap("NoButton");
+            Assert.Contains("Text MessageText: A battle goes turn by turn.", Pointer.PrintScreen());
+            Assert.True(Pointer.Hold("TutorialScreen", 1f));
+            TestGame.Tap("YesButton");
+            Assert.True(ended);
+        }
+
+        [Fact]
         public void AScriptWithAnUnknownCommandIsRefused()
         {
             FormatException error = Assert.Throws<FormatException>(() => CommandsParser.Parse("frame\nfly away"));

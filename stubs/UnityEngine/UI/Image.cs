@@ -4,13 +4,18 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         private float _fillAmount = 1f;
+        internal bool fillSet;          // the screen shows the fill of the images the game fills
 
         public Sprite sprite { get; set; }
 
         public float fillAmount
         {
             get { return _fillAmount; }
-            set { _fillAmount = Mathf.Clamp01(value); }
+            set
+            {
+                _fillAmount = Mathf.Clamp01(value);
+                fillSet = true;
+            }
         }
 
         // Would size the rectangle to the sprite's pixels; nothing is laid out here.
