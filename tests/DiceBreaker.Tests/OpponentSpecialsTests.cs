@@ -11,20 +11,6 @@ namespace DiceBreaker.Tests
     // The opponents' special attacks and defences as the battle runs them.
     public class OpponentSpecialsTests
     {
-        // The game runs until the condition holds, the player tapping the button (if any) whenever it is there.
-        private static void PlayUntil(string button, Func<bool> condition)
-        {
-            for (int i = 0; i < 3000 && !condition(); i++)
-            {
-                if (button != null)
-                {
-                    Pointer.Tap(button);
-                }
-                Engine.Run(0.1f);
-            }
-            Assert.True(condition());
-        }
-
         [Fact]
         public void FireballsLeftAloneHitThePlayerAndThePlayersOwnHitHer()
         {
@@ -33,7 +19,7 @@ namespace DiceBreaker.Tests
             CharacterTurnData player = BattleManager.Instance.PlayerTurnData;
             CharacterTurnData her = BattleManager.Instance.OpponentTurnData;
             her.Life = her.Statistics.Life / 2;
-            PlayUntil("BtnDefendAction", () => fireballs.gameObject.activeInHierarchy);
+            TestGame.PlayUntil("BtnDefendAction", () => fireballs.gameObject.activeInHierarchy);
 
             float life = player.Life;
             Engine.Run(4f);
@@ -69,22 +55,22 @@ namespace DiceBreaker.Tests
                 return attacking >= 0;
             };
 
-            PlayUntil("BtnDefendAction", attacks);
+            TestGame.PlayUntil("BtnDefendAction", attacks);
             int tapped = attacking;
             Assert.True(Pointer.Tap("Tentacle" + (tapped + 1)));
             Engine.Run(2f);
             Assert.Equal(0, hits[tapped]);
             Assert.False(tentacles.Tentacles[tapped].Busy);
 
-            PlayUntil("BtnDefendAction", attacks);
+            TestGame.PlayUntil("BtnDefendAction", attacks);
             float life = BattleManager.Instance.PlayerTurnData.Life;
             int hit = attacking;
             Engine.Run(2f);
             Assert.Equal(1, hits[hit]);
             Assert.True(BattleManager.Instance.PlayerTurnData.Life < life);
 
-            PlayUntil("BtnDefendAction", () => !tentacles.gameObject.activeInHierarchy);
-            PlayUntil("BtnDefendAction", attacks);
+            TestGame.PlayUntil("BtnDefendAction", () => !tentacles.gameObject.activeInHierarchy);
+            TestGame.PlayUntil("BtnDefendAction", attacks);
         }
 
         // The Fat Guy's car blocks the player's hits until it is hit enough and swiped away.
@@ -94,8 +80,8 @@ namespace DiceBreaker.Tests
             TestGame.StartBattle("00_0_01");
             CharacterTurnData opponent = BattleManager.Instance.OpponentTurnData;
             FatGuyDefense defense = UnityEngine.Object.FindObjectOfType<FatGuyDefense>();
-            PlayUntil("BtnAttackAction", () => Pointer.Tap("GoButton"));
-            PlayUntil(null, () => defense.ProtectorHitTarget.IsEnabled);
+            TestGame.PlayUntil("BtnAttackAction", () => Pointer.Tap("GoButton"));
+            TestGame.PlayUntil(null, () => defense.ProtectorHitTarget.IsEnabled);
             float life = opponent.Life;
             Pointer.Tap("Target");
             Engine.Run(0.25f);

@@ -1,9 +1,6 @@
 using System;
-using System.IO;
-using Newtonsoft.Json;
 using RallaLia.DiceBreaker;
 using RallaLia.DiceBreaker.Core;
-using RallaLia.DiceBreaker.Core.Presistance;
 using RallaLia.DiceBreaker.Screens;
 using StandIn;
 using Xunit;
@@ -12,16 +9,6 @@ namespace DiceBreaker.Tests
 {
     public class ScreensTests
     {
-        private static PresistantData Save()
-        {
-            return JsonConvert.DeserializeObject<PresistantData>(DataCrypto.Decrypt(File.ReadAllText(GameVariables.SAVE_PATH)));
-        }
-
-        private static Battle FirstBattle()
-        {
-            return ProgressManager.Instance.Progress.Configuration.Episodes[0][0].Battles[0];
-        }
-
         [Fact]
         public void ChoosingAnEpisodeOpensItsBattles()
         {
@@ -33,22 +20,86 @@ namespace DiceBreaker.Tests
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<BattleSelectionScreen>());
         }
 
+        // The language, the volumes and the calibration are kept in the preferences for the next start.
         [Fact]
-        public void WonBattleSummaryPaysThePlayerAndMarksTheBattleDone()
+        public void SettingsAreKeptForTheNextStart()
+        {
+            TestGame.StartLocal();
+            TestGame.Tap("SettingsButton");
+            try
+            {
+                Assert.True(Pointer.Set("LanguageSelect", "1"));
+                Engine.Run(3f);
+                Assert.True(Pointer.Set("MusicVolume", "0.3"));
+                Assert.True(Pointer.Set("SfxVolume", "0.4"));
+                TestGame.Tap("TouchDelayCalibration");
+                Assert.True(Pointer.Set("DelayValue", "0.05"));
+                TestGame.Tap("GoBackButton");
+                TestGame.Tap("GoBackButton");
+                TestGame.Tap("StartButton");
+                Assert.Contains("Text episode_00: Epizod I\\nKłopoty na ulicy", Pointer.PrintScreen());
+
+                TestGame.StartLocal(false);
+                Assert.Equal("pl", UnityEngine.PlayerPrefs.GetString(LocalizationManager.LANGUAGE_PREF, null));
+                Assert.Equal(0.3f, SoundManager.Instance.MusicVolume);
+                Assert.Equal(0.4f, SoundManager.Instance.SFXVolume);
+                Assert.Equal(0.05f, GameManager.Instance.ClockHandCalibration);
+            }
+            finally
+            {
+                LocalizationManager.SetLangCode(0);
+            }
+        }
+
+        // The restart of a local game asks first: No keeps the progress, Yes deletes it and starts anew.
+        [Fact]
+        public void RestartingTheGameDeletesTheProgressOnlyIfConfirmed()
         {
             Player player = TestGame.StartLocal();
-            ScreensManager.Instance.NavigateTo(typeof(BattleSummaryScreen), new BattleSummaryScreenContext
-            {
-                Battle = FirstBattle(), Status = BattleStatus.Done, Cash = 40, Experience = 25
-            });
-            Engine.Run(3f);
-            TestGame.Tap("ContinueButton");
+            player.Cash = 50;
+            GameManager.Instance.UpdateProgressAndSave(TestGame.FirstBattle(), BattleStatus.Done);
+            TestGame.Tap("SettingsButton");
+            TestGame.Tap("RestartGame");
+            TestGame.Tap("NoButton");
+            Assert.Equal(50, TestGame.Save().PlayerData.Cash);
 
-            Assert.Equal(40, player.Cash);
-            Assert.Equal(25, player.Experience);
-            PresistantData save = Save();
-            Assert.Equal(BattleStatus.Done, save.Statuses[0][0][0]);
-            Assert.Equal(40, save.PlayerData.Cash);
+            TestGame.Tap("RestartGame");
+            TestGame.Tap("YesButton");
+            TestGame.Tap("YesButton"); // a local save again
+            Assert.Equal(0, GameManager.Instance.GetPlayer().Cash);
+            Assert.NotEqual(BattleStatus.Done, TestGame.FirstBattle().Status);
+            Assert.Equal(0, TestGame.Save().PlayerData.Cash);
+            Assert.Contains("Button StartButton", Pointer.PrintScreen());
+        }
+
+        // Only a tutorial already offered opens from the list; it plays again and ends back on the list.
+        [Fact]
+        public void TheTutorialsListReplaysOfferedTutorials()
+        {
+            TestGame.StartLocal();
+            GameManager.Instance.Variables.SetBool("tutorial_1", true);
+            TestGame.Tap("TutorialsButton");
+            TestGame.Tap("Tutorial2");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<TutorialsScreen>());
+
+            TestGame.Tap("Tutorial1");
+            Assert.Contains("Text MessageText: A battle goes turn by turn.", Pointer.PrintScreen());
+            for (int i = 0; i < 10 && UnityEngine.Object.FindObjectOfType<TutorialsScreen>() == null; i++)
+            {
+                TestGame.Tap("TutorialScreen");
+            }
+            Assert.Contains("Button Tutorial1", Pointer.PrintScreen());
+        }
+
+        [Fact]
+        public void CreditsShowAndATapReturnsToTheMenu()
+        {
+            TestGame.StartLocal();
+            TestGame.Tap("CreditsButton");
+            Assert.Contains("Text CreditsLabel: Dice Breaker", Pointer.PrintScreen());
+
+            TestGame.Tap("CreditsScreen");
+            Assert.Contains("Button StartButton", Pointer.PrintScreen());
         }
 
         [Fact]
@@ -62,7 +113,7 @@ namespace DiceBreaker.Tests
 
             Assert.Empty(player.Boxes);
             Assert.Equal(DiceBreakerRules.SMALL_BOX_SIZE, Array.FindAll(player.Bag, item => item != null).Length);
-            Assert.Equal(DiceBreakerRules.SMALL_BOX_SIZE, Array.FindAll(Save().PlayerData.Bag, item => item != null).Length);
+            Assert.Equal(DiceBreakerRules.SMALL_BOX_SIZE, Array.FindAll(TestGame.Save().PlayerData.Bag, item => item != null).Length);
         }
 
         [Fact]

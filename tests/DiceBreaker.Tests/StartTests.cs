@@ -12,8 +12,7 @@ namespace DiceBreaker.Tests
             Assert.Contains("Button YesButton", TestGame.Start(null));
             Assert.True(File.Exists(Path.Combine(Settings.PersistentDataPath, "manifest.json")));
 
-            Assert.True(Pointer.Tap("YesButton"));
-            Engine.Run(3f);
+            Assert.Contains("Admob: banner 'defaultBanner' (, 320 x 50) shown", TestGame.Printed(() => TestGame.Tap("YesButton")));
 
             string screen = Pointer.PrintScreen();
             Assert.Contains("Button StartButton", screen);

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using Newtonsoft.Json;
 using RallaLia.DiceBreaker;
 using RallaLia.DiceBreaker.Core;
+using RallaLia.DiceBreaker.Core.Presistance;
 using RallaLia.DiceBreaker.Screens;
 using StandIn;
 using UnityEngine.SceneManagement;
@@ -54,6 +56,47 @@ namespace DiceBreaker.Tests
                 }
             }
             Engine.Run(5f);
+        }
+
+        // The game runs until the condition holds, the player tapping the button (if any) whenever it is there.
+        public static void PlayUntil(string button, Func<bool> condition)
+        {
+            for (int i = 0; i < 3000 && !condition(); i++)
+            {
+                if (button != null)
+                {
+                    Pointer.Tap(button);
+                }
+                Engine.Run(0.1f);
+            }
+            Assert.True(condition());
+        }
+
+        // What the stand-ins print (the ads) while the action runs.
+        public static string Printed(Action action)
+        {
+            TextWriter screen = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(screen);
+            }
+            return printed.ToString();
+        }
+
+        public static PresistantData Save()
+        {
+            return JsonConvert.DeserializeObject<PresistantData>(DataCrypto.Decrypt(File.ReadAllText(GameVariables.SAVE_PATH)));
+        }
+
+        public static Battle FirstBattle()
+        {
+            return ProgressManager.Instance.Progress.Configuration.Episodes[0][0].Battles[0];
         }
 
         public static void Tap(string name)

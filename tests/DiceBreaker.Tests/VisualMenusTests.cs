@@ -73,7 +73,7 @@ namespace DiceBreaker.Tests
         }
 
         [Fact]
-        public void EquippingADieFromTheBagChangesTheStatistics()
+        public void EquippingADieAndTakingItOffChangesTheStatistics()
         {
             Player player = TestGame.StartLocal();
             player.Bag[0] = EquipmentItem.CreateDiceOfType(ItemType.stats_increase_life);
@@ -85,6 +85,11 @@ namespace DiceBreaker.Tests
             Assert.True(player.GetStatistics().Life > life);
             Assert.Null(player.Bag[0]);
             Assert.Contains("Text LifeLable: " + player.GetStatistics().Life, Pointer.PrintScreen());
+
+            Assert.True(Pointer.Tap("EquipedItem2"));
+            Assert.Equal(life, player.GetStatistics().Life);
+            Assert.Equal(ItemType.stats_increase_life, player.Bag[0].Type);
+            Assert.Contains("Text LifeLable: " + life, Pointer.PrintScreen());
         }
     }
 }
