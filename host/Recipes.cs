@@ -19,6 +19,11 @@ namespace DiceBreaker.Host
 {
     public static class Recipes
     {
+        // BattleFxManager's prefabs of pooled effects, by field.
+        private static readonly string[] DamageTextEffects = { "_damageTextEffectPrefab", "_criticalTextEffectPrefab", "_superCriticalTextEffectPrefab", "_defendedTextEffectPrefab" };
+        private static readonly string[] HitEffects = { "_hitNormalAnimationPrefab", "_hitBlockedAnimationPrefab", "_hitCriticalAnimationPrefab",
+            "_hitSuperCriticalAnimationPrefab", "_hitLightingPrefabA", "_hitLightingPrefabB", "_hitLightingPrefabC" };
+
         public static void RegisterAll()
         {
             Engine.RegisterScene("splash", delegate { Add<SplashScreen>(); });
@@ -72,6 +77,16 @@ namespace DiceBreaker.Host
             Engine.RegisterPrefab("Transitions/CurtainVertical", delegate { return Make("CurtainVertical", typeof(CurtainVerticalTransition)); });
             Engine.RegisterPrefab("Transitions/CurtainHorizontal", delegate { return Make("CurtainHorizontal", typeof(CurtainHorizontalTransition)); });
             Engine.RegisterPrefab("Shopkeepers/merchant/prefab", delegate { return ShopKeeper("merchant").gameObject; });
+            foreach (string name in DamageTextEffects)
+            {
+                Effect(name, typeof(DamageTextEffect));
+            }
+            foreach (string name in HitEffects)
+            {
+                Effect(name, typeof(HitEffect));
+            }
+            Effect("SuperAttackEffect", typeof(SuperAttackEffect));
+            Effect("CutEffect", typeof(CutEffect));
             Characters();
         }
 
@@ -106,14 +121,13 @@ namespace DiceBreaker.Host
             fx.CLIP_CRITICAL_HIT = Clips("critical_hit");
             fx.CLIP_SUPER_CRITICAL_HIT = Clips("super_critical_hit");
             fx.FocusLinesEffect = Child<FocusLinesEffect>(fx, "FocusLinesEffect", typeof(ParticleSystem));
-            foreach (string field in new string[] { "_damageTextEffectPrefab", "_criticalTextEffectPrefab", "_superCriticalTextEffectPrefab", "_defendedTextEffectPrefab" })
+            foreach (string field in DamageTextEffects)
             {
-                Serialized(fx, field, Effect(field, typeof(DamageTextEffect)));
+                Serialized(fx, field, Resources.Load<GameObject>("Effects/" + field));
             }
-            foreach (string field in new string[] { "_hitNormalAnimationPrefab", "_hitBlockedAnimationPrefab", "_hitCriticalAnimationPrefab",
-                "_hitSuperCriticalAnimationPrefab", "_hitLightingPrefabA", "_hitLightingPrefabB", "_hitLightingPrefabC" })
+            foreach (string field in HitEffects)
             {
-                Serialized(fx, field, Effect(field, typeof(HitEffect)));
+                Serialized(fx, field, Resources.Load<GameObject>("Effects/" + field));
             }
 
             BattleManager battle = Add<BattleManager>();
@@ -198,7 +212,7 @@ namespace DiceBreaker.Host
                 PlayerBehaviour player = avatar as PlayerBehaviour;
                 if (player != null)
                 {
-                    player.SuperAttackEffectPrefab = Effect("SuperAttackEffect", typeof(SuperAttackEffect));
+                    player.SuperAttackEffectPrefab = Resources.Load<GameObject>("Effects/SuperAttackEffect");
                 }
                 MegaLeaderBehaviour megaLeader = avatar as MegaLeaderBehaviour;
                 MadScientistBehaviour madScientist = avatar as MadScientistBehaviour;
@@ -220,7 +234,7 @@ namespace DiceBreaker.Host
                     mummy.FakeDiceBreakerBehaviour = (OpponentBehaviour)avatar;
                     mummy.CLIP_SWIPE_CUT = Clips("swipe_cut");
                     mummy.MummyCutTarget = Child<CutTarget>(avatar, "MummyCutTarget");
-                    mummy.MummyCutTarget.CutEffectPrefab = Effect("CutEffect", typeof(CutEffect));
+                    mummy.MummyCutTarget.CutEffectPrefab = Resources.Load<GameObject>("Effects/CutEffect");
                     BandageTentacles tentacles = Child<BandageTentacles>(avatar, "Tentacles");
                     tentacles.Tentacles = new BandageTentacle[4];
                     for (int i = 0; i < tentacles.Tentacles.Length; i++)
@@ -274,8 +288,8 @@ namespace DiceBreaker.Host
             return go;
         }
 
-        // A pooled effect's prefab: its clip returns it to its pool when it ends.
-        private static GameObject Effect(string name, Type effect)
+        // A pooled effect's prefab (Resources path Effects/NAME): its clip returns it to its pool when it ends.
+        private static void Effect(string name, Type effect)
         {
             Engine.RegisterPrefab("Effects/" + name, delegate
             {
@@ -288,7 +302,6 @@ namespace DiceBreaker.Host
                 }
                 return go;
             });
-            return Resources.Load<GameObject>("Effects/" + name);
         }
 
         private static void Screen<T>(string scene, bool navigationBar, Action<T> setup) where T : GameScreen
