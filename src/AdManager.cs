@@ -18,6 +18,10 @@ public class AdManager : RallaLia.Singleton<AdManager>
         AndroidJavaObject getContentResolver = activity.Call<AndroidJavaObject>("getContentResolver");
         AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
         string android_id = secure.CallStatic<string>("getString", getContentResolver, "android_id");
+        secure.Dispose( );
+        getContentResolver.Dispose( );
+        activity.Dispose( );
+        player.Dispose( );
         return android_id.ToUpper( );
     }
 
@@ -142,6 +146,10 @@ public class AdManager : RallaLia.Singleton<AdManager>
                     }
                 };
                 Advertisement.Show("rewardedVideo", options);
+            }
+            else
+            {
+                onClosedCallback( );
             }
         }
         else

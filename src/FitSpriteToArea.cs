@@ -50,16 +50,15 @@ namespace RallaLia.DiceBreaker
             // If maintaining Aspect, we need to determine which dimension is closest to filling the screen
             if (keepAspect)
             {
-                Vector2 spriteAspect = new Vector2(myWidth / myHeight, myHeight / myWidth);
                 if (worldScreenWidth / myWidth > worldScreenHeight / myHeight)
                 {
                     newScale.x = worldScreenWidth / myWidth;
-                    newScale.y = newScale.x * spriteAspect.y;
+                    newScale.y = newScale.x;
                 }
                 else
                 {
                     newScale.y = worldScreenHeight / myHeight;
-                    newScale.x = newScale.y * spriteAspect.x;
+                    newScale.x = newScale.y;
                 }
             }
             // Everything else is easy
@@ -70,7 +69,7 @@ namespace RallaLia.DiceBreaker
             }
 
             //do not stretch if rotated ±90°
-            if(transform.rotation.eulerAngles.z < 135f && transform.rotation.eulerAngles.z > 45f)
+            if(transform.rotation.eulerAngles.z % 180f < 135f && transform.rotation.eulerAngles.z % 180f > 45f)
             {
                 transform.localScale = new Vector3(newScale.y, newScale.x, newScale.z);
             }

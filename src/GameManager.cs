@@ -190,6 +190,8 @@ namespace RallaLia.DiceBreaker
         }
         #endregion
 
+        private bool _configurationDownloadFailed;
+
         /// <summary>
         /// Pobranie informacji o nowej wersji i uaktualnienie pamiętanych danych.
         /// </summary>
@@ -213,6 +215,7 @@ namespace RallaLia.DiceBreaker
                     }
 
                     // Pobieramy wszystkie pliki z nowymi informacjami.
+                    _configurationDownloadFailed = false;
                     for (int i = 0; i < manifest.Resources.Length; i++)
                     {
                         yield return StartCoroutine(DownloadConfigurationResource(
@@ -221,7 +224,10 @@ namespace RallaLia.DiceBreaker
                     }
 
                     // Aktualizujemy manifest z wersją danych.
-                    SaveManifest(manifest);
+                    if (!_configurationDownloadFailed)
+                    {
+                        SaveManifest(manifest);
+                    }
                 }
             }
         }
@@ -239,6 +245,10 @@ namespace RallaLia.DiceBreaker
                     var path = GameVariables.DATA_PATH + fileName;
 
                     File.WriteAllText(path, www.text);
+                }
+                else
+                {
+                    _configurationDownloadFailed = true;
                 }
             }
         }

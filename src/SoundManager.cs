@@ -164,7 +164,7 @@ namespace RallaLia.DiceBreaker
 
 		public void PlayMusic(string clipName, string secondaryClipName)
 		{
-			this.PlayMusic(GetMusicClip(clipName));
+			this.PlayMusic(GetMusicClip(clipName), GetMusicClip(secondaryClipName));
 		}
 
 		public void PlayMusic(AudioClip clip)
@@ -177,12 +177,10 @@ namespace RallaLia.DiceBreaker
 
 		public void PlayMusic(AudioClip clip, AudioClip secondaryClip, bool startFromSecondary = false)
 		{
-			if (this._musicSource.clip == null || this._musicSource.clip.name != clip.name)
+			if (this._musicSource.clip == null || this._musicSource.clip.name != clip.name ||
+			    this._secondaryMusicSource.clip == null || this._secondaryMusicSource.clip.name != secondaryClip.name)
 			{
-				if (this._secondaryMusicSource.clip == null || this._secondaryMusicSource.clip.name != secondaryClip.name)
-				{
-					StartCoroutine(ChangeMusic(clip, secondaryClip, startFromSecondary));
-				}
+				StartCoroutine(ChangeMusic(clip, secondaryClip, startFromSecondary));
 			}
 		}
 
@@ -199,7 +197,7 @@ namespace RallaLia.DiceBreaker
 		public void StopMusic()
 		{
 			this._musicSource.Stop();
-			this._musicSource.clip.UnloadAudioData();
+			if (this._musicSource.clip != null) this._musicSource.clip.UnloadAudioData();
 			this._musicSource.clip = null;
 		}
 

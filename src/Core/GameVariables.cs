@@ -37,7 +37,7 @@ namespace RallaLia.DiceBreaker.Core
         public static string LOG_PATH { get { return Application.persistentDataPath + SEPARATOR + "log.json"; } }
         public static string SAVE_PATH { get { return Application.persistentDataPath + SEPARATOR + "save.json"; } }
         public static string SAVE_BACKUP_PATH { get { return Application.persistentDataPath + SEPARATOR + "save.bak"; } }
-        public static string CLOUD_SAVE_BACKUP_PATH { get { return Application.persistentDataPath + SEPARATOR + "save.bak"; } }
+        public static string CLOUD_SAVE_BACKUP_PATH { get { return Application.persistentDataPath + SEPARATOR + "cloud_save.bak"; } }
         public static string DATA_PATH { get { return Application.persistentDataPath + SEPARATOR; } }
 
         public static string SEED_PARAM { get { return "?seed=" + UnityEngine.Random.Range(0, 100000); } }

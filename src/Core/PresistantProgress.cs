@@ -98,14 +98,14 @@ namespace RallaLia.DiceBreaker.Core
                     {
                         if (readBinaryDataStatus == SavedGameRequestStatus.Success)
                         {
-                            if (data != null)
+                            if (data != null && (data.Length > 0 || LoadGameBackupData() != null))
                             {
                                 // remote save file
                                 PresistantData remotePresistantData = DecryptAndDeserializeData(Encoding.UTF8.GetString(data));
 
                                 // local save file
                                 PresistantData localPresistantData = LoadGameBackupData();
-                                if (localPresistantData != null && remotePresistantData.Date < localPresistantData.Date)
+                                if (localPresistantData != null && (remotePresistantData == null || remotePresistantData.Date < localPresistantData.Date))
                                 {
                                     // local bakc up is newer than the remote so use local backup and save it to remote
                                     LoadProgressFromPresistantData(localPresistantData, () =>
@@ -418,7 +418,7 @@ namespace RallaLia.DiceBreaker.Core
                 }
             }
 
-            return null;
+            return GetOpponentStatus(opponentId) ? null : opponentId;
         }
 
         public void RestartCurrentGame(Action callback)
@@ -472,17 +472,17 @@ namespace RallaLia.DiceBreaker.Core
             if (!IsLocalGame)
             {
                 string dataToSave = SerializeAndEncryptData();
-                System.IO.File.WriteAllText(GameVariables.CLOUD_SAVE_BACKUP_PATH, dataToSave);
+                System.IO.File.WriteAllText(GameVariables.CLOUD_SAVE_BACKUP_PATH + "." + _currentGameFileName, dataToSave);
             }
         }
 
         private PresistantData LoadGameBackupData()
         {
-            if (System.IO.File.Exists(GameVariables.CLOUD_SAVE_BACKUP_PATH))
+            if (System.IO.File.Exists(GameVariables.CLOUD_SAVE_BACKUP_PATH + "." + _currentGameFileName))
             {
                 try
                 {
-                    PresistantData data = DecryptAndDeserializeData(System.IO.File.ReadAllText(GameVariables.CLOUD_SAVE_BACKUP_PATH));
+                    PresistantData data = DecryptAndDeserializeData(System.IO.File.ReadAllText(GameVariables.CLOUD_SAVE_BACKUP_PATH + "." + _currentGameFileName));
                     return data;
                 }
                 catch (Exception)

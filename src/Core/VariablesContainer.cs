@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace RallaLia.DiceBreaker.Core
 {
@@ -32,7 +33,7 @@ namespace RallaLia.DiceBreaker.Core
         {
             string value;
             float result;
-            if (_variables.TryGetValue(key, out value) && float.TryParse(value, out result))
+            if (_variables.TryGetValue(key, out value) && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
             {
                 return result;
             }
@@ -42,7 +43,7 @@ namespace RallaLia.DiceBreaker.Core
 
         public void SetFloat(string key, float value)
         {
-            _variables[key] = value.ToString();
+            _variables[key] = value.ToString(CultureInfo.InvariantCulture);
         }
 
         public bool GetBool(string key, bool defaultValue = false)

@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.AndroidJavaObject (Unity engine): a Java object on the phone; there is no phone here, so calls return default values (a blank object where an object is asked for, so that call chains go on).
+using System;
+
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private readonly string _className;
 
@@ -32,6 +34,10 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             return Result<T>(fieldName);
+        }
+
+        public void Dispose()
+        {
         }
 
         private T Result<T>(string member)

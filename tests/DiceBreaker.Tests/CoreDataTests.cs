@@ -2,6 +2,7 @@ using System.IO;
 using Newtonsoft.Json;
 using RallaLia.DiceBreaker;
 using RallaLia.DiceBreaker.Core;
+using StandIn;
 using Xunit;
 
 namespace DiceBreaker.Tests
@@ -44,6 +45,22 @@ namespace DiceBreaker.Tests
                     }
                 }
             }
+
+            // A new version whose files do not all come down is not kept as downloaded.
+            string internet = Settings.InternetFolder;
+            Settings.InternetFolder = Path.Combine(Settings.PersistentDataPath, "internet");
+            string manifest = Path.Combine(Settings.InternetFolder, "game-content.example", "configdata", "1.0");
+            Directory.CreateDirectory(Path.GetDirectoryName(manifest));
+            File.WriteAllText(manifest, "{ \"Version\": \"2\", \"Resources\": [ { \"Name\": \"opponents\", \"Uri\": \"https://game-content.example/config/opponents.json\" } ] }");
+            try
+            {
+                StartGame("player@example.com", false);
+            }
+            finally
+            {
+                Settings.InternetFolder = internet;
+            }
+            Assert.Equal("1", GameManager.Instance.GetDataVersionString());
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using RallaLia.DiceBreaker;
 using StandIn;
 using Xunit;
 
@@ -29,6 +30,18 @@ namespace DiceBreaker.Tests
             Assert.DoesNotContain("YesButton", screen);
             Assert.NotEmpty(Directory.GetFiles(Settings.SavedGamesFolder, "DB_*", SearchOption.AllDirectories));
             Assert.False(File.Exists(Path.Combine(Settings.PersistentDataPath, "save.json")));
+
+            // The newer backup of one saved game is not loaded into another.
+            string first = Settings.SavedGamesFolder;
+            Settings.SavedGamesFolder = first + "-other";
+            TestGame.Start("player@example.com", false);
+            Settings.SavedGamesFolder = first;
+            TestGame.Start("player@example.com", false);
+            GameManager.Instance.GetPlayer().Cash = 500;
+            ProgressManager.Instance.Progress.SaveGameBackup();
+            Settings.SavedGamesFolder = first + "-other";
+            TestGame.Start("player@example.com", false);
+            Assert.Equal(0, GameManager.Instance.GetPlayer().Cash);
         }
 
         [Fact]
