@@ -83,10 +83,10 @@ namespace RallaLia.DiceBreaker.Encounter
         public void Update()
         {
             if (_currentTintAmount < _targetTintAmount) {
-                _currentTintAmount += Time.deltaTime * _tintSpeed;
+                _currentTintAmount = Mathf.Min(_currentTintAmount + Time.deltaTime * _tintSpeed, _targetTintAmount);
                 SetShaderTint(Color.Lerp(Color.white, _tintColor, _currentTintAmount));
             } else if (_currentTintAmount > _targetTintAmount) {
-                _currentTintAmount -= Time.deltaTime * _tintSpeed;
+                _currentTintAmount = Mathf.Max(_currentTintAmount - Time.deltaTime * _tintSpeed, _targetTintAmount);
                 SetShaderTint(Color.Lerp(Color.white, _tintColor, _currentTintAmount));
             }
 

@@ -12,10 +12,11 @@ namespace RallaLia.DiceBreaker.Encounter
         public float TimeModifire = 1f;
 
         private Animator _chibiDiceRangerAnimator;
-        private Vector2 _hitPosition = new Vector2(Screen.width / 2, Screen.height / 2);
+        private Vector2 _hitPosition;
 
         public void Awake()
         {
+            _hitPosition = new Vector2(Screen.width / 2, Screen.height / 2);
             SingleSceneSingleton<BattleManager>.Instance.InvokeAfterInitialization(GetConfiguration);
         }
 

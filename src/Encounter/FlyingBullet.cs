@@ -60,7 +60,7 @@ public class FlyingBullet : MonoBehaviour, PoolObjectInstance<FlyingBullet>
 	{
 		if (_alive)
 		{
-			_currentPosition += Time.deltaTime * BaseSpeed;
+			_currentPosition += Time.deltaTime * _speed;
 
 			_bulletTransform.localPosition = Vector3.Lerp(_startPosition, DestinationPosition, _currentPosition);
 
@@ -96,7 +96,7 @@ public class FlyingBullet : MonoBehaviour, PoolObjectInstance<FlyingBullet>
 		_currentPosition = 0;
 		transform.localRotation = Quaternion.Euler(0, 0, 0);
 		_bulletTransform.localPosition = _startPosition;
-		_bulletTransform.rotation = _startRotation;
+		_bulletTransform.localRotation = _startRotation;
 		BulletFire.SetActive(true);
 		Smoke.EnableEmission(false);
 		_bulletAnimator.Rebind();

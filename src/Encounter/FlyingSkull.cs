@@ -60,7 +60,7 @@ public class FlyingSkull : MonoBehaviour, IPointerDownHandler, PoolObjectInstanc
 	{
 		if (_alive)
 		{
-			_currentPosition += Time.deltaTime * BaseSpeed;
+			_currentPosition += Time.deltaTime * _speed;
 
 			transform.position = Vector3.Lerp(StartPosition, DestinationPosition, _currentPosition);
 

@@ -142,7 +142,9 @@ namespace RallaLia.DiceBreaker.Encounter
 
             _animator.SetBool(HIT_HASH, true);
 
-            while (transform.localPosition.x < StartPosition.x)
+            // Swiped away from the side it came in from, it flies as far as its start position is.
+            Vector3 flightStart = transform.localPosition;
+            while (transform.localPosition.x < StartPosition.x && (direction.x > 0f || Vector3.Distance(flightStart, transform.localPosition) < Vector3.Distance(flightStart, StartPosition)))
             {
                 transform.position += direction * Time.deltaTime * FlyAwaySpeed;
                 yield return null;

@@ -65,6 +65,11 @@ namespace RallaLia.DiceBreaker.Screens
 
         void OnBoxBuy()
         {
+            if (Carusel.SelectedItem == null)
+            {
+                return;
+            }
+
             switch (Carusel.SelectedItem.ItemName)
             {
                 case "small_box":

@@ -261,6 +261,10 @@ namespace RallaLia.DiceBreaker.Screens
 				                                   	ProcessNextCommand();
 				                                   });
 			}
+			else
+			{
+				ProcessNextCommand();
+			}
 		}
 
 		public void ShakeAndProcessNextCommand(float Value)

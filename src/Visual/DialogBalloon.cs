@@ -39,6 +39,7 @@ namespace RallaLia.DiceBreaker.Visual
 				if (_textReveal.Revealed == 0)
 				{
 					DialogText.text = message;
+					_callback = callback;
 				}
 				else
 				{
@@ -53,8 +54,9 @@ namespace RallaLia.DiceBreaker.Visual
 			_revealing = true;
 			_textReveal.Revealed = 0;
 			DialogText.text = message;
+			_callback = callback;
 
-			base.Show(() => RestartRevealing(callback));
+			base.Show(() => RestartRevealing(_callback));
 		}
 
 		private void RestartRevealing(Action callback)

@@ -260,7 +260,6 @@ namespace RallaLia.DiceBreaker.Visual
                         if (_sections.Sections[i].TestForHit(cp))
                         {
                             hit = false;
-                            Singleton<SoundManager>.Instance.PlaySFX(CLIP_MISS);
                             break;
                         }
                     }
@@ -272,10 +271,12 @@ namespace RallaLia.DiceBreaker.Visual
                             OnBonusHit();
                             Singleton<SoundManager>.Instance.PlaySFX(CLIP_BONUS_HIT);
                         }
+                        else
+                        {
+                            Singleton<SoundManager>.Instance.PlaySFX(CLIP_HIT);
+                        }
 
                         hit = true;
-
-                        Singleton<SoundManager>.Instance.PlaySFX(CLIP_HIT);
 
                         break;
                     }

@@ -97,6 +97,21 @@ namespace DiceBreaker.Tests
             Pointer.Tap("Target");
             Engine.Run(0.25f);
             Assert.True(opponent.Life < life);
+
+            // A sumo swiped away from the side it came in from flies off and goes back to the pool while the attack goes on.
+            FatGuyAttack attack = UnityEngine.Object.FindObjectOfType<FatGuyAttack>();
+            SwipeSumo sumo = null;
+            TestGame.PlayUntil("BtnDefendAction", delegate
+            {
+                sumo = Array.Find(attack.SumoParentTransform.GetComponentsInChildren<SwipeSumo>(), s => s.GetComponent<Collider2D>().enabled);
+                return sumo != null;
+            });
+            sumo.name = "SwipedSumo";
+            sumo.StartPosition = sumo.transform.localPosition + new Vector3(5f, 0f, 0f);
+            Assert.True(Pointer.Drag("SwipedSumo", 0f, 700f));
+            Engine.Run(0.5f);
+            Assert.True(attack.Background.activeSelf);
+            Assert.False(sumo.gameObject.activeSelf);
         }
     }
 }

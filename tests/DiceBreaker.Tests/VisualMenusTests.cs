@@ -26,6 +26,17 @@ namespace DiceBreaker.Tests
                 Engine.Run(3f);
             }
             Assert.True(ended);
+
+            // A script that hides the balloon when none is shown goes on.
+            ended = false;
+            ScreensManager.Instance.NavigateTo(typeof(TutorialScreen), new TutorialContext { TutorialId = "tutorial_1", AfterTutorialCallback = () => ended = true });
+            Engine.Run(3f);
+            TutorialScreen screen = UnityEngine.Object.FindObjectOfType<TutorialScreen>();
+            screen.Commands = CommandsParser.Parse("hide\nhide\nend");
+            screen.CurrentCommandIndex = -1;
+            Assert.True(Pointer.Tap("TutorialScreen"));
+            Engine.Run(3f);
+            Assert.True(ended);
         }
 
         [Fact]
