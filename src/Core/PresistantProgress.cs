@@ -23,6 +23,7 @@ namespace RallaLia.DiceBreaker.Core
         public BalanceData Configuration { get; private set; }
         public VariablesContainer Variables { get; private set; }
         public bool IsLocalGame { get { return _currentGameFileName == null; } }
+        private string CloudSaveBackupPath { get { return GameVariables.CLOUD_SAVE_BACKUP_PATH + "." + _currentGameFileName; } }
 
         public TimeSpan TotalTimePlayed = TimeSpan.Zero;
 
@@ -98,13 +99,13 @@ namespace RallaLia.DiceBreaker.Core
                     {
                         if (readBinaryDataStatus == SavedGameRequestStatus.Success)
                         {
-                            if (data != null && (data.Length > 0 || LoadGameBackupData() != null))
+                            // local save file
+                            PresistantData localPresistantData = LoadGameBackupData();
+                            if (data != null && (data.Length > 0 || localPresistantData != null))
                             {
                                 // remote save file
                                 PresistantData remotePresistantData = DecryptAndDeserializeData(Encoding.UTF8.GetString(data));
 
-                                // local save file
-                                PresistantData localPresistantData = LoadGameBackupData();
                                 if (localPresistantData != null && (remotePresistantData == null || remotePresistantData.Date < localPresistantData.Date))
                                 {
                                     // local bakc up is newer than the remote so use local backup and save it to remote
@@ -472,17 +473,17 @@ namespace RallaLia.DiceBreaker.Core
             if (!IsLocalGame)
             {
                 string dataToSave = SerializeAndEncryptData();
-                System.IO.File.WriteAllText(GameVariables.CLOUD_SAVE_BACKUP_PATH + "." + _currentGameFileName, dataToSave);
+                System.IO.File.WriteAllText(CloudSaveBackupPath, dataToSave);
             }
         }
 
         private PresistantData LoadGameBackupData()
         {
-            if (System.IO.File.Exists(GameVariables.CLOUD_SAVE_BACKUP_PATH + "." + _currentGameFileName))
+            if (System.IO.File.Exists(CloudSaveBackupPath))
             {
                 try
                 {
-                    PresistantData data = DecryptAndDeserializeData(System.IO.File.ReadAllText(GameVariables.CLOUD_SAVE_BACKUP_PATH + "." + _currentGameFileName));
+                    PresistantData data = DecryptAndDeserializeData(System.IO.File.ReadAllText(CloudSaveBackupPath));
                     return data;
                 }
                 catch (Exception)
