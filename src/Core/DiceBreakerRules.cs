@@ -28,7 +28,7 @@ namespace RallaLia.DiceBreaker.Core
                 values[i] = (dices[i].TestStatus == DiceRoll.Status.Negative)
                                  ? dices[i].Value : dices[i].DesiredValue;
             }
-            return CountResults(values) * SUPER_CRITIC_CHANCE;
+            return CountResults(values) * 0.1f;
         }
         public static int CountResults(DiceRoll[] dices)
         {
@@ -42,7 +42,7 @@ namespace RallaLia.DiceBreaker.Core
             Array.Sort(values);
             if (values[0] == 1 && values[1] == 2 && values[2] == 3 && values[3] == 4 && values[4] == 5 && values[5] == 6)
             {
-                return BAG_SIZE;
+                return 30;
             }
             if (values[0] == values[1] && (values[2] == (values[1] + 1)) && values[2] == values[3] && (values[4] == (values[3] + 1)) && values[4] == values[5])
             {
@@ -52,16 +52,16 @@ namespace RallaLia.DiceBreaker.Core
             {
                 return new[] { (int)(3 * values[0] + 2), (int)(3 * values[3] + 2) }.Sum() * 2;
             }
-            int[] valu = new int[7];
-            valu[0] = -10000;
+            int[] valueCounts = new int[7];
+            valueCounts[0] = -10000;
             for (int i = 0; i < values.Length; i++)
             {
-                valu[values[i]]++;
+                valueCounts[values[i]]++;
             }
             int sum = 0;
             for (int i = 1; i < 7; i++)
             {
-                switch (valu[i])
+                switch (valueCounts[i])
                 {
                     case 6:
                         sum += (int)((float)(3 * i + 2) * 6);
@@ -96,18 +96,18 @@ namespace RallaLia.DiceBreaker.Core
                 (int) dices[4].Value+1, (int) dices[5].Value+1,};
             Array.Sort(values);
             int val = 0;
-            int[] cval = new int[7];
+            int[] valueCounts = new int[7];
             for (int i = 0; i < values.Length; i++)
             {
-                cval[values[i]]++;
+                valueCounts[values[i]]++;
             }
             for (int i = 1; i < 7; i++)
             {
-                if (cval[i] > 4)
+                if (valueCounts[i] > 4)
                     val += 3;
-                else if (cval[i] > 2)
+                else if (valueCounts[i] > 2)
                     val += 2;
-                else if (cval[i] == 2)
+                else if (valueCounts[i] == 2)
                     val += 1;
             }
 

@@ -84,15 +84,15 @@ namespace RallaLia.DiceBreaker.Core
 
             if (UnityEngine.Random.value > 0.5f)
             {
-                Randomize1(totalWidth);
+                RandomizeOneAfterAnother(totalWidth);
             }
             else
             {
-                Randomize2(totalWidth);
+                RandomizeInSlots(totalWidth);
             }
         }
 
-        private void Randomize2(float totalWidth)
+        private void RandomizeInSlots(float totalWidth)
         {
             float space = 360 - MIN_BEGINING_OFFSET - Sections[Sections.Length - 1].Width * 0.5f;
 
@@ -120,7 +120,7 @@ namespace RallaLia.DiceBreaker.Core
 
                     if (freeSpace[i] < 0)
                     {
-                        Randomize1(totalWidth);
+                        RandomizeOneAfterAnother(totalWidth);
                         return;
                     }
                 }
@@ -194,7 +194,7 @@ namespace RallaLia.DiceBreaker.Core
             return currentFreeSpace >= requiredFreeSpace;
         }
 
-        private void Randomize1(float totalWidth)
+        private void RandomizeOneAfterAnother(float totalWidth)
         {
             float space = 360 - totalWidth - MIN_BEGINING_OFFSET * 2 - Sections[Sections.Length - 1].Width * 0.5f;
 

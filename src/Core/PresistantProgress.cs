@@ -384,9 +384,9 @@ namespace RallaLia.DiceBreaker.Core
 
         public bool GetOpponentStatus(string opponentId)
         {
-            bool doneStancge;
-            _opponentsStatus.TryGetValue(opponentId, out doneStancge);
-            return doneStancge;
+            bool battleDone;
+            _opponentsStatus.TryGetValue(opponentId, out battleDone);
+            return battleDone;
         }
 
         public bool IsNextEpisode(int episodeIndex, DificultyLevel dificultyLevel)
