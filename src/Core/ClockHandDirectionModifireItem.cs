@@ -27,8 +27,7 @@ namespace RallaLia.DiceBreaker.Core
         }
         public override ItemLevel GetLevel(CharacterTurnData characterTurnData)
         {
-            var itemLevel = characterTurnData.GetLevelOfItemType(ItemType.add_clock_hand_direction_modifire);
-            return itemLevel;
+            return characterTurnData.GetLevelOfItemType(ItemType.add_clock_hand_direction_modifire);
         }
         public override int GetPrice(CharacterTurnData self)
         {

@@ -17,7 +17,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool CanBuy (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_decrease_hit_sections) != -1 &&
+			return self.GetLevelOfItemType (ItemType.add_decrease_hit_sections) != ItemLevel.None &&
 			 !other.HasModifireOfType<HarmonizerModifire> () &&
 			 !other.HasModifireOfType<DecreaseHitSectionsModifire> () &&
 			!(GetPrice (self) > self.Diamonds);
@@ -25,7 +25,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool IsAvailable (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_decrease_hit_sections) != -1;
+			return self.GetLevelOfItemType (ItemType.add_decrease_hit_sections) != ItemLevel.None;
 		}
 
 		public override void Initialize ()

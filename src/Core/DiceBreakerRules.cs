@@ -50,7 +50,7 @@ namespace RallaLia.DiceBreaker.Core
             }
             if (values[0] == values[1] && values[1] == values[2] && (values[3] == (values[2] + 1)) && values[3] == values[4] && values[4] == values[5])
             {
-                return new[] { (int)(3 * values[0] + 2), (int)(3 * values[3] + 2) }.Sum() * 2;
+                return new[] { 3 * values[0] + 2, 3 * values[3] + 2 }.Sum() * 2;
             }
             int[] valueCounts = new int[7];
             valueCounts[0] = -10000;
@@ -64,22 +64,22 @@ namespace RallaLia.DiceBreaker.Core
                 switch (valueCounts[i])
                 {
                     case 6:
-                        sum += (int)((float)(3 * i + 2) * 6);
+                        sum += (3 * i + 2) * 6;
                         break;
                     case 5:
-                        sum += (int)(float)((3 * i + 2) * 4);
+                        sum += (3 * i + 2) * 4;
                         break;
                     case 4:
-                        sum += (int)(float)((3 * i + 2) * 2);
+                        sum += (3 * i + 2) * 2;
                         break;
                     case 3:
-                        sum += ((int)(3 * i + 2));
+                        sum += 3 * i + 2;
                         break;
                     case 2:
-                        sum += ((int)(2 * i + 1));
+                        sum += 2 * i + 1;
                         break;
                     case 1:
-                        sum += ((int)(i));
+                        sum += i;
                         break;
                     default:
                         break;
@@ -206,11 +206,11 @@ namespace RallaLia.DiceBreaker.Core
             }
             if (first.Type == ItemType.blank && second.Type != ItemType.blank && second.Type != ItemType.skin)
             {
-                return (sbyte)first.Level == (sbyte)second.Level && !((sbyte)first.Level == (int)ItemLevel.Master);
+                return first.Level == second.Level && !(first.Level == ItemLevel.Master);
             }
             if (second.Type == ItemType.blank && first.Type != ItemType.blank && first.Type != ItemType.skin)
             {
-                return (sbyte)first.Level == (sbyte)second.Level && !((sbyte)first.Level == (int)ItemLevel.Master);
+                return first.Level == second.Level && !(first.Level == ItemLevel.Master);
             }
 
             if ((first.Type == ItemType.skin || second.Type == ItemType.skin) && first.Type != ItemType.blank && second.Type != ItemType.blank)
@@ -218,7 +218,7 @@ namespace RallaLia.DiceBreaker.Core
                 return true;
             }
 
-            return (sbyte)first.Level == (sbyte)second.Level && !((sbyte)first.Level == (int)ItemLevel.Master);
+            return first.Level == second.Level && !(first.Level == ItemLevel.Master);
         }
         #endregion
     }

@@ -20,8 +20,7 @@ namespace RallaLia.DiceBreaker.Core
         }
         public static DiceValue RadnomRoll()
         {
-            int val = Random.Range(0, 6);
-            return (DiceValue)val;
+            return (DiceValue)Random.Range(0, 6);
         }
         public void Roll()
         {

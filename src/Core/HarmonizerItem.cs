@@ -41,7 +41,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool CanBuy (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_harmonizer) != -1 &&
+			return self.GetLevelOfItemType (ItemType.add_harmonizer) != ItemLevel.None &&
 			 !self.HasModifireOfType<HarmonizerModifire> () &&
 			 !other.HasModifireOfType<HarmonizerModifire> () &&
 			!(GetPrice (self) > self.Diamonds);
@@ -49,7 +49,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool IsAvailable (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_harmonizer) != -1;
+			return self.GetLevelOfItemType (ItemType.add_harmonizer) != ItemLevel.None;
 		}
 
 		public override void Initialize ()

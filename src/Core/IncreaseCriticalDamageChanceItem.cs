@@ -17,7 +17,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool CanBuy (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_increase_critical_damage_chance) != -1 &&
+			return self.GetLevelOfItemType (ItemType.add_increase_critical_damage_chance) != ItemLevel.None &&
 			 !self.HasModifireOfType<HarmonizerModifire> () &&
 			 !self.HasModifireOfType<IncreaseCriticalDamageChanceModifire > () &&
 			!(GetPrice (self) > self.Diamonds);
@@ -25,7 +25,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool IsAvailable (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_increase_critical_damage_chance) != -1;
+			return self.GetLevelOfItemType (ItemType.add_increase_critical_damage_chance) != ItemLevel.None;
 		}
 
 		public override void Initialize ()

@@ -17,7 +17,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool CanBuy (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_increase_defense) != -1 &&
+			return self.GetLevelOfItemType (ItemType.add_increase_defense) != ItemLevel.None &&
 			 !self.HasModifireOfType<HarmonizerModifire> () &&
 			 !self.HasModifireOfType<IncreaseDefenseChanceModifire > () &&
 			!(GetPrice (self) > self.Diamonds);
@@ -25,7 +25,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool IsAvailable (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_increase_defense) != -1;
+			return self.GetLevelOfItemType (ItemType.add_increase_defense) != ItemLevel.None;
 		}
 
 		public override void Initialize ()

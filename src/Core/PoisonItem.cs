@@ -17,7 +17,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool CanBuy (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.enable_poisoning) != -1 &&
+			return self.GetLevelOfItemType (ItemType.enable_poisoning) != ItemLevel.None &&
 			 !other.HasModifireOfType<HarmonizerModifire> () &&
 			 !other.HasModifireOfType<PoisonModifire> () &&
 			!(GetPrice (self) > self.Diamonds);
@@ -25,7 +25,7 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool IsAvailable (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.enable_poisoning) != -1;
+			return self.GetLevelOfItemType (ItemType.enable_poisoning) != ItemLevel.None;
 		}
 
 		public override void Initialize ()

@@ -18,14 +18,14 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool CanBuy (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_potion) != -1 &&
+			return self.GetLevelOfItemType (ItemType.add_potion) != ItemLevel.None &&
 			 GetLimit (self) > self.NumberOfPotions &&
 			!(GetPrice (self) > self.Diamonds);
 		}
 
 		public override bool IsAvailable (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_potion) != -1;
+			return self.GetLevelOfItemType (ItemType.add_potion) != ItemLevel.None;
 		}
 
 		public override void Initialize ()

@@ -310,9 +310,8 @@ namespace RallaLia.DiceBreaker.Core
         {
             PresistantData dataBeforeSave = PreparePresistantData();
             string serializedData = Newtonsoft.Json.JsonConvert.SerializeObject(dataBeforeSave, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonConverter[] { new Newtonsoft.Json.Converters.IsoDateTimeConverter() });
-            string encryptedData = DataCrypto.Encrypt(serializedData);
 
-            return encryptedData;
+            return DataCrypto.Encrypt(serializedData);
         }
 
         private PresistantData DecryptAndDeserializeData(string encryptedData)
@@ -326,8 +325,7 @@ namespace RallaLia.DiceBreaker.Core
             }
 
             string json = DataCrypto.Decrypt(encryptedData);
-            PresistantData dataAfterLoad = Newtonsoft.Json.JsonConvert.DeserializeObject<PresistantData>(json);
-            return dataAfterLoad;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<PresistantData>(json);
         }
 
         private PresistantData PreparePresistantData()
@@ -347,15 +345,13 @@ namespace RallaLia.DiceBreaker.Core
                 }
             }
 
-            PresistantData dataBeforeSave = new PresistantData()
+            return new PresistantData()
             {
                 Date = DateTime.Now,
                 PlayerData = Player.GetPresistantData(),
                 Statuses = statuses,
                 Variables = Variables.GetDictionary(),
             };
-
-            return dataBeforeSave;
         }
 
         public void UpdateOpponentsStatuses()
@@ -483,8 +479,7 @@ namespace RallaLia.DiceBreaker.Core
             {
                 try
                 {
-                    PresistantData data = DecryptAndDeserializeData(System.IO.File.ReadAllText(CloudSaveBackupPath));
-                    return data;
+                    return DecryptAndDeserializeData(System.IO.File.ReadAllText(CloudSaveBackupPath));
                 }
                 catch (Exception)
                 {

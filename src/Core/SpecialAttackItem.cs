@@ -18,14 +18,14 @@ namespace RallaLia.DiceBreaker.Core
 
 		public override bool CanBuy (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_special_attack) != -1 &&
+			return self.GetLevelOfItemType (ItemType.add_special_attack) != ItemLevel.None &&
 			 GetLimit (self) > self.NumberOfSpecialAttacks &&
 			 !(GetPrice (self) > self.Diamonds);
 		}
 
 		public override bool IsAvailable (CharacterTurnData self, CharacterTurnData other)
 		{
-			return (sbyte)self.GetLevelOfItemType (ItemType.add_special_attack) != -1;
+			return self.GetLevelOfItemType (ItemType.add_special_attack) != ItemLevel.None;
 		}
 
 		public override void Initialize ()

@@ -68,7 +68,7 @@ namespace RallaLia.DiceBreaker.Core
                 return;
             }
 
-            if (lifeDifference < -self.Statistics.Attitude && (sbyte)self.GetLevelOfItemType(ItemType.add_potion) != -1)
+            if (lifeDifference < -self.Statistics.Attitude && self.GetLevelOfItemType(ItemType.add_potion) != ItemLevel.None)
             {
                 DefensiveAndDefend(self, other);
                 return;
