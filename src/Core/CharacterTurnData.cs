@@ -10,7 +10,7 @@ namespace RallaLia.DiceBreaker.Core
         public CharacterData Statistics;
         public CharacterData OriginalStatistics;
 
-        public DiceRoll[] DiceThrowResults = new DiceRoll[6];
+        public DiceRoll[] DiceThrowResults = new DiceRoll[DiceBreakerRules.EQUIPMENT_SIZE];
         public List<ModifireBase> Modifires = new List<ModifireBase>(5);
 
         public BattleAction Action;

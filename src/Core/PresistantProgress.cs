@@ -242,7 +242,7 @@ namespace RallaLia.DiceBreaker.Core
             Variables = new VariablesContainer(data.Variables);
             Player = new Player("DiceRanger", Configuration.BaseSettings.PlayerBaseStatistics, data.PlayerData);
 
-            for (int d = 0; d < 3; d++)
+            for (int d = 0; d < DiceBreakerRules.NUMBER_OF_DIFICULTY_LEVELS; d++)
             {
                 for (int e = 0; e < Configuration.Episodes[d].Length; e++)
                 {
@@ -330,9 +330,9 @@ namespace RallaLia.DiceBreaker.Core
 
         private PresistantData PreparePresistantData()
         {
-            BattleStatus[][][] statuses = new BattleStatus[3][][];
+            BattleStatus[][][] statuses = new BattleStatus[DiceBreakerRules.NUMBER_OF_DIFICULTY_LEVELS][][];
 
-            for (int d = 0; d < 3; d++)
+            for (int d = 0; d < DiceBreakerRules.NUMBER_OF_DIFICULTY_LEVELS; d++)
             {
                 statuses[d] = new BattleStatus[Configuration.Episodes[d].Length][];
                 for (int e = 0; e < Configuration.Episodes[d].Length; e++)
@@ -356,7 +356,7 @@ namespace RallaLia.DiceBreaker.Core
 
         public void UpdateOpponentsStatuses()
         {
-            for (int d = 0; d < 3; d++)
+            for (int d = 0; d < DiceBreakerRules.NUMBER_OF_DIFICULTY_LEVELS; d++)
             {
                 for (int e = 0; e < Configuration.Episodes[d].Length; e++)
                 {
