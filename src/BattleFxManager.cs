@@ -171,7 +171,7 @@ namespace RallaLia.DiceBreaker
 
             var effect = _hitLightingPoolA.GetInstance();
             effect.transform.position = position;
-            effect.transform.Rotate(0.0f, 0.0f, (float)UnityEngine.Random.Range(0, 360));
+            effect.transform.Rotate(0.0f, 0.0f, UnityEngine.Random.Range(0, 360));
             effect.gameObject.SetActive(true);
         }
 
@@ -181,7 +181,7 @@ namespace RallaLia.DiceBreaker
 
             var effect = _hitLightingPoolB.GetInstance();
             effect.transform.position = position;
-            effect.transform.Rotate(0.0f, 0.0f, (float)UnityEngine.Random.Range(0, 360));
+            effect.transform.Rotate(0.0f, 0.0f, UnityEngine.Random.Range(0, 360));
             effect.gameObject.SetActive(true);
         }
 
@@ -191,7 +191,7 @@ namespace RallaLia.DiceBreaker
 
             var effect = _hitLightingPoolC.GetInstance();
             effect.transform.position = position;
-            effect.transform.Rotate(0.0f, 0.0f, (float)UnityEngine.Random.Range(0, 360));
+            effect.transform.Rotate(0.0f, 0.0f, UnityEngine.Random.Range(0, 360));
             effect.gameObject.SetActive(true);
         }
 
@@ -222,7 +222,7 @@ namespace RallaLia.DiceBreaker
 
             var hitEffecObject = _superCriticalHitPool.GetInstance();
             hitEffecObject.transform.position = position;
-            hitEffecObject.transform.Rotate(0.0f, 0.0f, (float)UnityEngine.Random.Range(0, 360));
+            hitEffecObject.transform.Rotate(0.0f, 0.0f, UnityEngine.Random.Range(0, 360));
             hitEffecObject.gameObject.SetActive(true);
 
             FocusLinesEffect.EmitOnHit();
@@ -241,7 +241,7 @@ namespace RallaLia.DiceBreaker
 
             var hitEffecObject = _criticalHitPool.GetInstance();
             hitEffecObject.transform.position = position;
-            hitEffecObject.transform.Rotate(0.0f, 0.0f, (float)UnityEngine.Random.Range(0, 360));
+            hitEffecObject.transform.Rotate(0.0f, 0.0f, UnityEngine.Random.Range(0, 360));
             hitEffecObject.gameObject.SetActive(true);
 
             FocusLinesEffect.EmitOnHit();
@@ -260,7 +260,7 @@ namespace RallaLia.DiceBreaker
 
             var hitEffecObject = _normalHitPool.GetInstance();
             hitEffecObject.transform.position = position;
-            hitEffecObject.transform.Rotate(0.0f, 0.0f, (float)UnityEngine.Random.Range(0, 360));
+            hitEffecObject.transform.Rotate(0.0f, 0.0f, UnityEngine.Random.Range(0, 360));
             hitEffecObject.gameObject.SetActive(true);
 
             FocusLinesEffect.EmitOnHit();
@@ -291,14 +291,14 @@ namespace RallaLia.DiceBreaker
 
         public void OnSuperAttack()
         {
-            var healParticleSystem = _superAttackEffectPool.GetInstance();
-            healParticleSystem.gameObject.SetActive(true);
+            var superAttackEffect = _superAttackEffectPool.GetInstance();
+            superAttackEffect.gameObject.SetActive(true);
         }
 
         public void OnPoison()
         {
-            var healParticleSystem = _poisonEffectPool.GetInstance();
-            healParticleSystem.gameObject.SetActive(true);
+            var poisonEffect = _poisonEffectPool.GetInstance();
+            poisonEffect.gameObject.SetActive(true);
         }
 
         public void OnDeath()

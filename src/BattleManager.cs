@@ -232,9 +232,9 @@ namespace RallaLia.DiceBreaker
 			{
 				if (_callbacks.Count > 0)
 				{
-					for (int num = _callbacks.Count - 1; num >= 0; num--)
+					for (int i = _callbacks.Count - 1; i >= 0; i--)
 					{
-						_callbacks[num]();
+						_callbacks[i]();
 					}
 					_callbacks.Clear();
 				}

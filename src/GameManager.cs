@@ -393,7 +393,7 @@ namespace RallaLia.DiceBreaker
 
         public DificultyLevelsContext GetDificultyLevels()
         {
-            var container = new EpisodesContainer[3];
+            var container = new EpisodesContainer[DiceBreakerRules.NUMBER_OF_DIFICULTY_LEVELS];
             container[0] = GetEpisodesContext(DificultyLevel.Easy);
             container[1] = GetEpisodesContext(DificultyLevel.Normal);
             container[2] = GetEpisodesContext(DificultyLevel.Hard);
@@ -433,12 +433,12 @@ namespace RallaLia.DiceBreaker
         {
             var episodes = ProgressManager.Instance.Progress.Configuration.Episodes[(byte) dificultyLevel];
 
-            var lastEpisode = episodes[index];
+            var episode = episodes[index];
 
             bool isDone = true;
-            for (int i = 0; i < lastEpisode.Battles.Length; i++)
+            for (int i = 0; i < episode.Battles.Length; i++)
             {
-                isDone &= lastEpisode.Battles[i].Status == BattleStatus.Done;
+                isDone &= episode.Battles[i].Status == BattleStatus.Done;
             }
 
             return isDone ? BattleStatus.Done : BattleStatus.Locked;
@@ -465,9 +465,9 @@ namespace RallaLia.DiceBreaker
                     break;
             }
 
-            var items = size == DiceBoxSize.Mega ? new EquipmentItem[9]
-                    : size == DiceBoxSize.Large ? new EquipmentItem[5]
-                    : new EquipmentItem[3];
+            var items = size == DiceBoxSize.Mega ? new EquipmentItem[DiceBreakerRules.MEGA_BOX_SIZE]
+                    : size == DiceBoxSize.Large ? new EquipmentItem[DiceBreakerRules.LARGE_BOX_SIZE]
+                    : new EquipmentItem[DiceBreakerRules.SMALL_BOX_SIZE];
 
             CreateItemsFromBox(boxData, ref items);
 
@@ -660,9 +660,9 @@ namespace RallaLia.DiceBreaker
         /// </summary>
         public GameObject[] GetPlayerDicesPrefabs()
         {
-            var prefabs = new GameObject[6];
+            var prefabs = new GameObject[DiceBreakerRules.EQUIPMENT_SIZE];
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < DiceBreakerRules.EQUIPMENT_SIZE; i++)
             {
                 prefabs[i] = GetItemModel(ProgressManager.Instance.Progress.Player.Equipment[i]);
             }
@@ -675,7 +675,7 @@ namespace RallaLia.DiceBreaker
         /// </summary>
         public GameObject[] GetOpponentDicesPrefabs(string opponentId)
         {
-            var prefabs = new GameObject[6];
+            var prefabs = new GameObject[DiceBreakerRules.EQUIPMENT_SIZE];
             var opponent = GetOpponent(opponentId);
 
             for (int i = 0; i < opponent.Equipment.Length; i++)
@@ -683,7 +683,7 @@ namespace RallaLia.DiceBreaker
                 prefabs[i] = GetItemModel(opponent.Equipment[i]);
             }
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < DiceBreakerRules.EQUIPMENT_SIZE; i++)
             {
                 if (prefabs[i] == null)
                 {

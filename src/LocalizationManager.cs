@@ -47,9 +47,9 @@ public class LocalizationManager
 		Initialized = true;
 	}
 
-	public static void SetLangCode(int langCode)
+	public static void SetLangCode(int langCodeIndex)
 	{
-		SetLangCode(LANG_CODES[langCode]);
+		SetLangCode(LANG_CODES[langCodeIndex]);
 	}
 
 	public static int GetLangCodeIndex()

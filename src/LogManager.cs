@@ -30,8 +30,7 @@ public class LogManager : Singleton<LogManager>
 	private IEnumerator SendJsonStringLogCoroutine(string json)
 	{
 		string id = "666";
-		var bodyData = json;
-		var postData = Encoding.UTF8.GetBytes(bodyData);
+		var postData = Encoding.UTF8.GetBytes(json);
 
 		var req = new WWW(LOG_URL + "/" + WWW.EscapeURL(id), postData, new Dictionary<string, string>
 		{

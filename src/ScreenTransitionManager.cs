@@ -66,7 +66,7 @@ public class ScreenTransitionManager : Singleton<ScreenTransitionManager>
 	{
 		for (int i = 0; i < TransitionsPrefabs.Length; i++)
 		{
-			GameObject instance = (GameObject)Instantiate(TransitionsPrefabs[i]);
+			GameObject instance = Instantiate(TransitionsPrefabs[i]);
 			instance.transform.SetParent(TopCanvas.transform, false);
 
 			TransitionBase transition = instance.GetComponent<TransitionBase>();
