@@ -31,9 +31,9 @@ namespace RallaLia.DiceBreaker.Encounter
         {
 	        if (Random.value <= _battle.PlayerTurnData.Statistics.CriticalDamageChance)
 	        {
-		        if (Random.value <= 0.1F)
+		        if (Random.value <= Core.DiceBreakerRules.SUPER_CRITIC_CHANCE)
 		        {
-			        float damage = _battle.PlayerTurnData.Statistics.Damage * 5F;
+			        float damage = _battle.PlayerTurnData.Statistics.Damage * Core.DiceBreakerRules.SUPER_CRITIC_MODIFIRE;
 
 			        _battle.PlayerTurnData.CumulateDamage += damage;
 			        _battle.PlayerTurnData.TryAddBonusCash();
@@ -46,7 +46,7 @@ namespace RallaLia.DiceBreaker.Encounter
 		        }
 		        else
 		        {
-			        float damage = _battle.PlayerTurnData.Statistics.Damage * 2F;
+			        float damage = _battle.PlayerTurnData.Statistics.Damage * Core.DiceBreakerRules.CRITIC_MODIFIRE;
 
 			        _battle.PlayerTurnData.CumulateDamage += damage;
 			        _battle.PlayerTurnData.TryAddBonusCash();
@@ -84,7 +84,7 @@ namespace RallaLia.DiceBreaker.Encounter
 	        if (this.ProtectorHits > 0F)
 	        {
 		        this.ProtectorTargetAvatar.SetActive(true);
-		        yield return StartCoroutine(AnimatorHelper.PlayFromBegining(ProtectorTargetAnimator, AvatarBaseBehaviour.INTRO_HASH, (System.Action)null));
+		        yield return StartCoroutine(AnimatorHelper.PlayFromBegining(ProtectorTargetAnimator, AvatarBaseBehaviour.INTRO_HASH, null));
 	        }
         }
 

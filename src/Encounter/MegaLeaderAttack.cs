@@ -11,7 +11,7 @@ namespace RallaLia.DiceBreaker.Encounter
 		private Animator _chibiDiceRangerAnimator;
 
 		private ObjectPool<FlyingBullet> _bulletsPool;
-		protected float _skullEmitCounter;
+		protected float _bulletEmitCounter;
 		public float TimeModifire = 1F;
 		public float BulletEmitRate = 0.3F;
 
@@ -104,11 +104,11 @@ namespace RallaLia.DiceBreaker.Encounter
 
         protected void TryEmitBullet()
         {
-			_skullEmitCounter += Time.deltaTime;
-			if (_skullEmitCounter >= this.BulletEmitRate)
+			_bulletEmitCounter += Time.deltaTime;
+			if (_bulletEmitCounter >= this.BulletEmitRate)
 			{
 				this.EmitBullet();
-				_skullEmitCounter = 0F;
+				_bulletEmitCounter = 0F;
 			}
 		}
 
@@ -121,7 +121,7 @@ namespace RallaLia.DiceBreaker.Encounter
 
 		public override void Setup()
 		{
-			_skullEmitCounter = this.BulletEmitRate;
+			_bulletEmitCounter = this.BulletEmitRate;
 
 			_battle.PlayerBehaviour.Hide();
 			_battle.PlayerBehaviour.Shield = ChibiDiceRangerShield;

@@ -41,9 +41,9 @@ namespace RallaLia.DiceBreaker.Encounter
 
         public override void Setup()
 		{
-			var wallSpat = Wall.transform.localPosition;
-			wallSpat.x = -10;
-			this.Wall.transform.localPosition = wallSpat;
+			var wallPosition = Wall.transform.localPosition;
+			wallPosition.x = -10;
+			this.Wall.transform.localPosition = wallPosition;
 			Wall.gameObject.SetActive(true);
 			base.Setup();
 		}

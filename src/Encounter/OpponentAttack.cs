@@ -36,7 +36,7 @@ namespace RallaLia.DiceBreaker.Encounter
 
             if (UnityEngine.Random.value <= _battle.OpponentTurnData.Statistics.CriticalDamageChance)
             {
-                if (UnityEngine.Random.value <= 0.1f)
+                if (UnityEngine.Random.value <= Core.DiceBreakerRules.SUPER_CRITIC_CHANCE)
                 {
                     SuperCriticalAttack(ref position);
                 }
@@ -59,7 +59,7 @@ namespace RallaLia.DiceBreaker.Encounter
 
         protected virtual void SuperCriticalAttack(ref Vector2 position)
         {
-            var damage = _battle.OpponentTurnData.Statistics.Damage * 5;
+            var damage = _battle.OpponentTurnData.Statistics.Damage * Core.DiceBreakerRules.SUPER_CRITIC_MODIFIRE;
             DecreasePlayerLife(ref damage);
             _battle.PlayerBehaviour.PlayOnSuperCriticHit();
             SuperCriticalAttackEffect(ref position);
@@ -69,7 +69,7 @@ namespace RallaLia.DiceBreaker.Encounter
 
         protected virtual void CriticalAttack(ref Vector2 position)
         {
-            var damage = _battle.OpponentTurnData.Statistics.Damage * 2;
+            var damage = _battle.OpponentTurnData.Statistics.Damage * Core.DiceBreakerRules.CRITIC_MODIFIRE;
             DecreasePlayerLife(ref damage);
             _battle.PlayerBehaviour.PlayOnCriticHit();
             CriticalAttackEffect(ref position);

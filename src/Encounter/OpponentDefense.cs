@@ -28,7 +28,7 @@ namespace RallaLia.DiceBreaker.Encounter
 
             if (UnityEngine.Random.value <= _battle.PlayerTurnData.Statistics.CriticalDamageChance)
             {
-                if (UnityEngine.Random.value <= 0.1f)
+                if (UnityEngine.Random.value <= Core.DiceBreakerRules.SUPER_CRITIC_CHANCE)
                 {
                     SuperCriticalAttack(ref position);
                 }
@@ -50,7 +50,7 @@ namespace RallaLia.DiceBreaker.Encounter
 
         protected void SuperCriticalAttack(ref Vector2 position)
         {
-            var damage = _battle.PlayerTurnData.Statistics.Damage * 5;
+            var damage = _battle.PlayerTurnData.Statistics.Damage * Core.DiceBreakerRules.SUPER_CRITIC_MODIFIRE;
             DecreaseOpponentLife(ref damage);
             _battle.OpponentBehaviour.PlayOnSuperCriticHit();
             SuperCriticalAttackEffect(ref position);
@@ -59,7 +59,7 @@ namespace RallaLia.DiceBreaker.Encounter
 
         protected void CriticalAttack(ref Vector2 position)
         {
-            var damage = _battle.PlayerTurnData.Statistics.Damage * 2;
+            var damage = _battle.PlayerTurnData.Statistics.Damage * Core.DiceBreakerRules.CRITIC_MODIFIRE;
             DecreaseOpponentLife(ref damage);
             _battle.OpponentBehaviour.PlayOnCriticHit();
             CriticalAttackEffect(ref position);

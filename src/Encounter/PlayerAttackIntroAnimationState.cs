@@ -31,9 +31,7 @@ namespace RallaLia.DiceBreaker.Encounter
                 yield return null;
             }
 
-            float attackTime = battle.PlayerTurnData.GetTotalAttackTime();
-
-            timer.MaxValue = attackTime;
+            timer.MaxValue = battle.PlayerTurnData.GetTotalAttackTime();
 
             var time = 0f;
             while (time < DURATION)

@@ -5,7 +5,7 @@ namespace RallaLia.DiceBreaker.Encounter
 {
     public class PlayerAttackState : IBattleState
     {
-        Vector3 _originalPlayerStatusPosition;
+        Vector3 _originalOpponentStatusPosition;
 
         public IEnumerator ExecuteCoroutine()
         {
@@ -19,7 +19,7 @@ namespace RallaLia.DiceBreaker.Encounter
             battle.OpponentStatus.Show();
 
             {
-                _originalPlayerStatusPosition = battle.OpponentStatus.gameObject.transform.position;
+                _originalOpponentStatusPosition = battle.OpponentStatus.gameObject.transform.position;
                 battle.OpponentStatus.gameObject.transform.position = battle.PlayerStatus.gameObject.transform.position;
             }
 
@@ -56,7 +56,7 @@ namespace RallaLia.DiceBreaker.Encounter
             }
 
             battle.OpponentBehaviour.Defense.Cleanup();
-            battle.OpponentStatus.gameObject.transform.position = _originalPlayerStatusPosition;
+            battle.OpponentStatus.gameObject.transform.position = _originalOpponentStatusPosition;
             battle.PlayerStatusBar.Hide();
             battle.OpponentBehaviour.Hide();
             battle.Timer.Hide();

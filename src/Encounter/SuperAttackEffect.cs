@@ -13,8 +13,8 @@ namespace RallaLia.DiceBreaker.Encounter
 
         public void StartShakeCamera()
         {
-            float level = Mathf.Pow(1.15f, (float)SingleSceneSingleton<BattleManager>.Instance.PlayerTurnData.GetLevelOfItemType(Core.ItemType.add_special_attack));
-            SingleSceneSingleton<BattleFxManager>.Instance.ShakeCamera(level);
+            float shakeIntensity = Mathf.Pow(1.15f, (float)SingleSceneSingleton<BattleManager>.Instance.PlayerTurnData.GetLevelOfItemType(Core.ItemType.add_special_attack));
+            SingleSceneSingleton<BattleFxManager>.Instance.ShakeCamera(shakeIntensity);
         }
 
         public void PlaySuperAttackSound()

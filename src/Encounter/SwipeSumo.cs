@@ -87,7 +87,7 @@ namespace RallaLia.DiceBreaker.Encounter
                 if (vector.y > 0 && Mathf.Abs(velocity) > _pixelsMinVelocity && vector.magnitude > _pixelsMinSwipeDistance)
                 {
                     var worldPoint = Camera.main.ScreenToWorldPoint(eventData.position);
-                    Vector3 direction = worldPoint - (Vector3)eventData.pointerPressRaycast.worldPosition;
+                    Vector3 direction = worldPoint - eventData.pointerPressRaycast.worldPosition;
 
                     StartCoroutine(FlyAway(direction.normalized));
                 }
