@@ -64,7 +64,7 @@ namespace RallaLia.DiceBreaker.Screens
 			for (int i = battles.Length - 1; i >= 0; i--)
 			{
 				// Instantiate the container.
-				GameObject container = (GameObject)GameObject.Instantiate(this.BattleElementContainerPrefab);
+				GameObject container = GameObject.Instantiate(this.BattleElementContainerPrefab);
 
 				// Set container parent.
 				container.transform.SetParent(this.Content.transform, false);

@@ -75,7 +75,7 @@ namespace RallaLia.DiceBreaker.Screens
             {
                 player.PlaceEquipmentItemInBag(items[i]);
 
-                GameObject dice = (GameObject)Instantiate(gameManager.GetItemModel(items[i]));
+                GameObject dice = Instantiate(gameManager.GetItemModel(items[i]));
                 dice.name = string.Format("Dice{0}", i + 1);
                 dice.transform.SetParent(DicesContent, false);
                 _dices.Add(dice);

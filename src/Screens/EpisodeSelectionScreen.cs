@@ -96,7 +96,7 @@ namespace RallaLia.DiceBreaker.Screens
 
                 if (episodes[i].IsNext)
                 {
-                    GameObject mark = (GameObject)Instantiate(NextEpisodeMarkPrefab);
+                    GameObject mark = Instantiate(NextEpisodeMarkPrefab);
                     mark.transform.SetParent(button.transform, false);
                 }
 

@@ -9,7 +9,7 @@ namespace RallaLia.DiceBreaker.Screens
     {
         public static Button Create(GameObject prefab, Transform parent, string name, string label)
         {
-            GameObject element = (GameObject)Object.Instantiate(prefab);
+            GameObject element = Object.Instantiate(prefab);
             element.name = name;
             element.transform.SetParent(parent, false);
             element.GetComponentInChildren<Text>().text = label;

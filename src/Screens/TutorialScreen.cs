@@ -34,7 +34,7 @@ namespace RallaLia.DiceBreaker.Screens
 			get { return false; }
 		}
 		
-		public IEnumerator LoadAndStart(string url)
+		public IEnumerator LoadAndStart(string bundleName)
 		{
 			yield return null;
 
@@ -43,7 +43,7 @@ namespace RallaLia.DiceBreaker.Screens
 
 			Singleton<ScreenTransitionManager>.Instance.ShowLoadingIndicator();
 
-			yield return StartCoroutine(WwwHelper.DownloadAndCacheAssetBundle(url, delegate(AssetBundle bundle)
+			yield return StartCoroutine(WwwHelper.DownloadAndCacheAssetBundle(bundleName, delegate(AssetBundle bundle)
 			                                                                        {
 			                                                                        	assetBundle = bundle;
 			                                                                        	asyncLoading = SceneManager.LoadSceneAsync("scene", LoadSceneMode.Additive);

@@ -6,7 +6,7 @@ namespace RallaLia.DiceBreaker.Visual
     public class DiceThrowResults : VisualElement
     {
         public GameObject DiceWidgetPrefab;
-        public DiceElement[] DiceWidgets = new DiceElement[6];
+        public DiceElement[] DiceWidgets = new DiceElement[DiceBreakerRules.EQUIPMENT_SIZE];
 
         override public bool StartAsDeactivated
         {

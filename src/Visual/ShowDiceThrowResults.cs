@@ -15,7 +15,7 @@ public class ShowDiceThrowResults : VisualElement
 
     GameObject[] _playerDices;
     GameObject[] _opponentDices;
-    int[][] _diceValues = new int[6][];
+    int[][] _diceValues = new int[DiceBreakerRules.EQUIPMENT_SIZE][];
      
     public override void Initialize()
     {
